@@ -1,0 +1,7 @@
+namespace SellaRa
+{
+    public interface IAudio
+    {
+        void PlayAudioFile(string fileName);
+    }
+}

@@ -1,0 +1,37 @@
+using Android.Content;
+using Android.Graphics;
+using Android.Graphics.Drawables;
+using SellaRa.Droid.Renderer;
+using Xamarin.Forms.Platform.Android;
+using AView = Android.Views.View;
+
+
+
+namespace SellaRa.Droid.Renderer
+{
+    class LoginEntryRenderer : EntryRenderer
+    {
+        public LoginEntryRenderer(Context context) : base(context)
+        {
+        }
+
+        protected override void OnElementChanged(ElementChangedEventArgs<Xamarin.Forms.Entry> e)
+        {
+            base.OnElementChanged(e);
+
+            if (Control != null)
+            {
+                var rv = new GradientDrawable();
+                
+                rv.SetCornerRadius(5f);
+                rv.SetStroke(2, Color.Gray);
+                rv.SetColor(Android.Graphics.Color.Transparent);
+                Control.SetBackground(rv);
+                Control.SetPadding(30, 0, 0, 0);
+              
+            }
+
+        }
+    }
+
+}
