@@ -398,7 +398,7 @@ namespace SellaRa
             }
             catch { }
             SifirlamaKilidi = false;
-            await Navigation.PushModalAsync(new NavigationPage(new util.splashScreen()));
+            await Navigation.PushModalAsync(new NavigationPage(new _App()));
         }
 
         public bool MedyaSil()

@@ -1,7 +1,5 @@
 using Android.Graphics;
 using Android.Telephony;
-using SellaRa.login.Hesap;
-using SellaRa.login.Kayit;
 using SellaRa.Model;
 using SellaRa.util;
 using Rg.Plugins.Popup.Extensions;

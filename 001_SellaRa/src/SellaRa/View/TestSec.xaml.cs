@@ -7,7 +7,7 @@ using SellaRa.Model;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
-using SellaRa.Mesaj;
+using Mesaj;
 using Plugin.Connectivity;
 using System.Collections.ObjectModel;
 using Xamarin.Essentials;

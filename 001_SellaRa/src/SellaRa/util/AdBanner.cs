@@ -4,7 +4,7 @@ using static SellaRa.util.AdBanner;
 
 namespace SellaRa.util
 {
-    public class AdBanner : View
+    public class AdBanner : Xamarin.Forms.View
     {
         public enum Sizes
         {

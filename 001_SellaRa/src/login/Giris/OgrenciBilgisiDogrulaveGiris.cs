@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using Xamarin.Forms;
-using static SellaRa.util;
+using SellaRa.util;
 
 namespace SellaRa.login.Giris
 {

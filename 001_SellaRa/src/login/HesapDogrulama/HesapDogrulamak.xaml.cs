@@ -1,7 +1,5 @@
 using SellaRa.login.Giris;
-using SellaRa.ortunebilgiler;
 using SellaRa.Renderer;
-using SellaRa.sabitler;
 using SellaRa.util;
 using FrameTimerX;
 using Plugin.Connectivity;

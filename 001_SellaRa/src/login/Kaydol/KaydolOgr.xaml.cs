@@ -1,6 +1,5 @@
 using SellaRa.login;
 using SellaRa.login.HesapDogrulama;
-using SellaRa.login.HesapDogrulama.Sifre;
 using SellaRa.Model;
 using SellaRa.util;
 using SellaRa.ViewModels;
@@ -281,7 +280,7 @@ namespace SellaRa.login
 
                         }
                         UpdateUiState(false, "");
-                        HesapDogrulamak hd = new HesapDogrulamak(telefono: _App.KayıtTelefonNo, aciklama: "login", _App.KayıtKullaniciAdi, _App.KayıtSifre);
+                        HesapDogrulamak hd = new HesapDogrulamak(telefonno: _App.KayıtTelefonNo, yonleneceksayfa: "login", _App.KayıtKullaniciAdi, _App.KayıtSifre);
 
                         hd.KodOnayli += Kaydet;
                         await Navigation.PushModalAsync(new NavigationPage(hd));

@@ -1,4 +1,4 @@
-using SellaRa.Mesaj;
+using Mesaj;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

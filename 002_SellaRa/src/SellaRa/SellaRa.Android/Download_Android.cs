@@ -8,6 +8,8 @@ using SellaRa.Droid;
 using SellaRa.util;
 using EventHandler = System.EventHandler;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Download_Android))]
+
 namespace SellaRa.Droid
 {
     public class Download_Android : IDownloader

@@ -4,6 +4,8 @@ using SellaRa.Droid;
 
 using Mesaj;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Mesaj_Android))]
+
 namespace SellaRa.Droid
 {
     public class Mesaj_Android : IMessage

@@ -7,6 +7,7 @@ using SellaRa.Droid;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(SellaRa.Renderer.Buton), typeof(MyButonRenderer))]
 namespace SellaRa.Droid
 {
     [Obsolete]

@@ -8,7 +8,7 @@ using Android.Graphics.Drawables;
 using Android.Graphics;
 using Android.Util;
 
-[assembly: ExportRenderer(typeof(Label), typeof(MyLabelRenderer))]
+[assembly: ExportRenderer(typeof(SellaRa.Renderer.MyLabel), typeof(MyLabelRenderer))]
 namespace SellaRa.Droid
 {
     class MyLabelRenderer : LabelRenderer

@@ -1,5 +1,4 @@
 using SellaRa.Model;
-using SellaRa.Resx;
 using SellaRa.util;
 using SQLite;
 using System;

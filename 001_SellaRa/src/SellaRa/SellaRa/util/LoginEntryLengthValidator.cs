@@ -1,5 +1,4 @@
 using SellaRa.Model;
-using SellaRa.Properties;
 using SellaRa.Renderer;
 using System.Collections.Generic;
 using Xamarin.Forms;

@@ -1,6 +1,4 @@
 using SellaRa.Model;
-using SellaRa.Properties;
-using SellaRa.Resx;
 using SellaRa.Renderer;
 using Plugin.InputKit.Shared.Controls;
 using System;
@@ -27,7 +25,7 @@ namespace SellaRa.util
             base.OnDetachingFrom(entry);
         }
 
-        void OnEntryTextChanged(object sender, TextChangedEventArgs args)
+        internal static void OnEntryTextChanged(object sender, TextChangedEventArgs args)
         {
             if (!String.IsNullOrWhiteSpace(args.NewTextValue))
             {

@@ -5,18 +5,12 @@ using Xamarin.Forms.Xaml;
 using SellaRa.Renderer;
 using Xamarin.Essentials;
 using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
-using NativeBilling.Tests;
-using SellaRa.demo;
 using Rg.Plugins.Popup.Services;
-using Segmented;
-using SegmentKontrol;
 using Plugin.Connectivity;
-using SellaRa.Helper;
-using SellaRa.MainMenu;
-using SellaRa.SqliteDatabase;
 using SellaRa.login.Kaydol;
 using Xamarin.Forms.PlatformConfiguration;
 using SellaRa.login.SifreniUnuttum;
+using SellaRa.util;
 
 namespace SellaRa.login.Giris
 {

@@ -5,8 +5,7 @@ using SellaRa.Droid.Renderer;
 using Xamarin.Forms.Platform.Android;
 using AView = Android.Views.View;
 
-
-
+[assembly: Xamarin.Forms.ExportRenderer(typeof(SellaRa.Renderer.LoginEntry), typeof(LoginEntryRenderer))]
 namespace SellaRa.Droid.Renderer
 {
     class LoginEntryRenderer : EntryRenderer

@@ -2,7 +2,6 @@
 
 namespace SellaRa.Droid
 {
-	[System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "13.2.2.120")]
 	public partial class Resource
 	{
 		public partial class Attribute
@@ -15,6 +14,16 @@ namespace SellaRa.Droid
 			
 			private Attribute()
 			{
+			}
+		}
+		
+		public partial class Color
+		{
+			static Color() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Color() {
 			}
 		}
 		

@@ -1,0 +1,6 @@
+namespace SellaRa.login.Giris
+{
+    public class HomePageViewModel
+    {
+    }
+}
