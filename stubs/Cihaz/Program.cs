@@ -16,6 +16,9 @@ namespace Cihaz
     {
         public static int Main(string[] args)
         {
+            // The settings point at the server stand-in unless they are given.
+            foreach (var (ad, deger) in new[] { ("SELLARA_SUNUCU", "http://127.0.0.1:8088"), ("SELLARA_MEDYA", "http://127.0.0.1:8088/mobil/"), ("SELLARA_SMS", "127.0.0.1") })
+                if (Environment.GetEnvironmentVariable(ad) == null) Environment.SetEnvironmentVariable(ad, deger);
             var veri = args.Length > 1 && args[0] == "--veri" ? args[1] : Path.Combine(Environment.CurrentDirectory, "cihaz-veri");
             Directory.CreateDirectory(veri);
             var tr = new CultureInfo("tr-TR");

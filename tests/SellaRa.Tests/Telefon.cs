@@ -22,6 +22,8 @@ namespace SellaRa.Tests
                 UseShellExecute = false,
             };
             bilgi.Environment["SELLARA_SUNUCU"] = Sunucu;
+            bilgi.Environment["SELLARA_MEDYA"] = Sunucu + "/mobil/";
+            bilgi.Environment["SELLARA_SMS"] = "127.0.0.1";
             using var p = Process.Start(bilgi);
             p.StandardInput.Write(string.Join("\n", komutlar) + "\n");
             p.StandardInput.Close();

@@ -389,6 +389,7 @@ namespace JaldeNo
             }
             catch { }
         }
+        static string Medya => Environment.GetEnvironmentVariable("SELLARA_MEDYA") ?? "http://www.soru-medya.example/mobil/";
         public IDownloader downloader { get; set; }
         private bool MedyaIndir()
         {
@@ -414,11 +415,11 @@ namespace JaldeNo
                                     {
                                         lblYukleniyor.Text = "İnternet bekleniyor!";
                                     }
-                                    ResimSesDownload("http://www.soru-medya.example/mobil/AnaokuluSoruGorsel/", _App.SoruResim, veriler[6] + ".jpg");
+                                    ResimSesDownload(Medya + "AnaokuluSoruGorsel/", _App.SoruResim, veriler[6] + ".jpg");
                                 }
                                 if (!File.Exists(_App.SoruSes + "/" + veriler[6] + ".mp3"))
                                 {
-                                    ResimSesDownload("http://www.soru-medya.example/mobil/AnaokuluSoruSes/", _App.SoruSes, veriler[6] + ".gif", veriler[6] + ".mp3");
+                                    ResimSesDownload(Medya + "AnaokuluSoruSes/", _App.SoruSes, veriler[6] + ".gif", veriler[6] + ".mp3");
                                 }
                         }
                     }
