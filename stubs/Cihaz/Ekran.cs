@@ -54,7 +54,7 @@ namespace Cihaz
             }
             foreach (var u in Application.Uyarilar)
                 sb.AppendLine("Uyarı: " + Tek(u.Baslik) + " | " + Tek(u.Mesaj) + " " + (u.Kabul != null ? "[" + u.Kabul + "] " : "") + "[" + u.Iptal + "]");
-            return sb.ToString();
+            return sb.AppendLine("---").ToString();
         }
 
         static string Tek(string s) => (s ?? "").Replace("\r", "").Replace("\n", " / ");

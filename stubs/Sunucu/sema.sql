@@ -82,13 +82,15 @@ INSERT INTO TableTestSoru VALUES ('401', '4011', 1, 'var'), ('401', '4012', 2, '
   ('502', '5021', 1, 'var'), ('502', '5022', 2, 'var'), ('502', '5023', 3, 'var');
 
 -- Registered, unlicensed students to log in with (user name / password): ali / ali123; ayse / ayse123 may report
--- question errors; mert / mert123 has used up the free tests.
+-- question errors; mert / mert123 has used up the free tests; ece / ece123 for a password reset.
 INSERT INTO mobil_jaldeno_ogrenci (ogrencikullaniciadi, eposta, ogrenciparola, il, ilce, kurumadi, ogrenciadisoyadi, cinsiyet,
   ogrenciseviye, cevapsuresi, veliadisoyadi, velitelefonno, testseviye, yapilantestadedi, onay, lisansdurumu, toplamaltin,
   hatakontrolonay, hatakontroldurum, olusturmatarihi) VALUES
   ('ali', 'ali.veli@posta.example', 'ali123', 'İstanbul', 'Kadıköy', 'Papatya Anaokulu', 'Ali Yılmaz', 'Erkek',
-   'OKUL ÖNCESİ 5 YAŞ', 30, 'Veli Yılmaz', '(0555) 111 22 33', 'OKUL ÖNCESİ 5 YAŞ', 0, 'var', 'yok', 15, 'yok', 'aktif', NOW()),
+   'OKUL ÖNCESİ 5 YAŞ', 30, 'Veli Yılmaz', '5551112233', 'OKUL ÖNCESİ 5 YAŞ', 0, 'var', 'yok', 15, 'yok', 'aktif', NOW()),
   ('ayse', 'ayse.veli@posta.example', 'ayse123', 'Ankara', 'Çankaya', 'Lale Anaokulu', 'Ayşe Demir', 'Kız',
-   'OKUL ÖNCESİ 4 YAŞ', 30, 'Fatma Demir', '(0555) 222 33 44', 'OKUL ÖNCESİ 4 YAŞ', 0, 'var', 'yok', 15, 'var', 'aktif', NOW()),
+   'OKUL ÖNCESİ 4 YAŞ', 30, 'Fatma Demir', '5552223344', 'OKUL ÖNCESİ 4 YAŞ', 0, 'var', 'yok', 15, 'var', 'aktif', NOW()),
   ('mert', 'mert.veli@posta.example', 'mert123', 'İzmir', 'Konak', 'Deniz Anaokulu', 'Mert Kaya', 'Erkek',
-   'OKUL ÖNCESİ 5 YAŞ', 30, 'Can Kaya', '(0555) 333 44 55', 'OKUL ÖNCESİ 5 YAŞ', 16, 'var', 'yok', 40, 'yok', 'aktif', NOW());
+   'OKUL ÖNCESİ 5 YAŞ', 30, 'Can Kaya', '5553334455', 'OKUL ÖNCESİ 5 YAŞ', 16, 'var', 'yok', 40, 'yok', 'aktif', NOW()),
+  ('ece', 'ece.veli@posta.example', 'ece123', 'İstanbul', 'Üsküdar', 'Martı Anaokulu', 'Ece Şahin', 'Kız',
+   'OKUL ÖNCESİ 4 YAŞ', 30, 'Zehra Şahin', '5554445566', 'OKUL ÖNCESİ 4 YAŞ', 0, 'var', 'yok', 15, 'yok', 'aktif', NOW());

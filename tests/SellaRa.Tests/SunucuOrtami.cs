@@ -51,7 +51,7 @@ namespace SellaRa.Tests
         {
             var mesajlar = http.GetStringAsync("http://127.0.0.1:9587/sms").Result.Split('\n');
             var son = mesajlar.Last(m => m.StartsWith(numara + "|"));
-            return Regex.Match(son, @"\d{6}").Value;
+            return Regex.Match(son.Substring(son.IndexOf('|')), @"\d{6}").Value;
         }
 
         public void Dispose()

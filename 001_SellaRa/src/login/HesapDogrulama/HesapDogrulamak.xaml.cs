@@ -81,7 +81,7 @@ namespace SellaRa.login.HesapDogrulama
                 "dogrulamayapildimi IS NULL and kod='" + SqlMetni(txtdogrulamakodu.Text) + "'and telefon='" + SqlMetni(telefonno) + "'" +
                 "" +
                 " AND zaman >= NOW() - INTERVAL 4 minute");
-            if (hesapdogrulamasorgusonucu == "1")
+            if (hesapdogrulamasorgusonucu != "" && hesapdogrulamasorgusonucu != "InternetYok")
                 {
                 DateTime zaman = DateTime.Now;
                 string dogrulamazamani = zaman.AddSeconds(-1).ToString("yyyy-MM-dd HH:mm:ss");
