@@ -32,7 +32,7 @@ namespace Cihaz
             kaynak.Configuration = new Android.Content.Res.Configuration { Orientation = Android.Content.Res.Orientation.Landscape, SmallestScreenWidthDp = 392 };
 
             var dongu = MainLoop.Install();
-            dongu.Hata += e => Console.WriteLine("!! Uygulama hatası: " + e.GetType().Name + ": " + e.Message);
+            dongu.Hata += e => { Console.WriteLine("!! Uygulama hatası: " + e.GetType().Name + ": " + e.Message); Console.Error.WriteLine(e); };
 
             var uygulama = Assembly.Load("SellaRa");
             var tip = uygulama.GetTypes().First(t => t.GetCustomAttribute<Android.App.ActivityAttribute>()?.MainLauncher == true);

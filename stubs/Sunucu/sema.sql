@@ -82,7 +82,7 @@ INSERT INTO TableTestSoru VALUES ('401', '4011', 1, 'var'), ('401', '4012', 2, '
   ('502', '5021', 1, 'var'), ('502', '5022', 2, 'var'), ('502', '5023', 3, 'var');
 
 -- Registered, unlicensed students to log in with (user name / password): ali / ali123; ayse / ayse123 may report
--- question errors; mert / mert123 has used up the free tests; ece / ece123 for a password reset.
+-- question errors; mert / mert123 has used up the free tests; ece / ece123 and can / can123 as well.
 INSERT INTO mobil_jaldeno_ogrenci (ogrencikullaniciadi, eposta, ogrenciparola, il, ilce, kurumadi, ogrenciadisoyadi, cinsiyet,
   ogrenciseviye, cevapsuresi, veliadisoyadi, velitelefonno, testseviye, yapilantestadedi, onay, lisansdurumu, toplamaltin,
   hatakontrolonay, hatakontroldurum, olusturmatarihi) VALUES
@@ -93,4 +93,6 @@ INSERT INTO mobil_jaldeno_ogrenci (ogrencikullaniciadi, eposta, ogrenciparola, i
   ('mert', 'mert.veli@posta.example', 'mert123', 'İzmir', 'Konak', 'Deniz Anaokulu', 'Mert Kaya', 'Erkek',
    'OKUL ÖNCESİ 5 YAŞ', 30, 'Can Kaya', '5553334455', 'OKUL ÖNCESİ 5 YAŞ', 16, 'var', 'yok', 40, 'yok', 'aktif', NOW()),
   ('ece', 'ece.veli@posta.example', 'ece123', 'İstanbul', 'Üsküdar', 'Martı Anaokulu', 'Ece Şahin', 'Kız',
-   'OKUL ÖNCESİ 4 YAŞ', 30, 'Zehra Şahin', '5554445566', 'OKUL ÖNCESİ 4 YAŞ', 0, 'var', 'yok', 15, 'yok', 'aktif', NOW());
+   'OKUL ÖNCESİ 4 YAŞ', 30, 'Zehra Şahin', '5554445566', 'OKUL ÖNCESİ 4 YAŞ', 0, 'var', 'yok', 15, 'yok', 'aktif', NOW()),
+  ('can', 'can.veli@posta.example', 'can123', 'Ankara', 'Keçiören', 'Kardelen Anaokulu', 'Can Öztürk', 'Erkek',
+   'OKUL ÖNCESİ 5 YAŞ', 30, 'Murat Öztürk', '5556667788', 'OKUL ÖNCESİ 5 YAŞ', 0, 'var', 'yok', 15, 'yok', 'aktif', NOW());

@@ -296,7 +296,7 @@ namespace Xamarin.Forms
                 if (Equals(secili, value)) return;
                 secili = value;
                 OnPropertyChanged();
-                ItemSelected?.Invoke(this, new SelectedItemChangedEventArgs(value, value == null ? -1 : kaynak.Cast<object>().ToList().IndexOf(value)));
+                ItemSelected?.Invoke(this, new SelectedItemChangedEventArgs(value, value == null || kaynak == null ? -1 : kaynak.Cast<object>().ToList().IndexOf(value)));
             }
         }
 

@@ -169,6 +169,7 @@ namespace Xamarin.Forms
 
         protected override void InsertItem(int index, T item)
         {
+            if (Contains(item)) { index = Math.Min(index, Count - 1); Remove(item); }
             base.InsertItem(index, item);
             item.Parent = sahip;
         }

@@ -5,6 +5,9 @@ namespace SellaRa.Tests
     [Collection("Sunucu")]
     public class GirisTestleri
     {
+        readonly SunucuOrtami sunucu;
+        public GirisTestleri(SunucuOrtami sunucu) { this.sunucu = sunucu; }
+
         [Fact]
         public void KayitliOgrenciGirisYapincaAnaMenuAdiniVeAltininiGosterir()
         {
@@ -13,7 +16,7 @@ namespace SellaRa.Tests
             Assert.Contains(t.Ekranlar, e => e.StartsWith("=== ekran: Login"));
             Assert.StartsWith("=== ekran: Anasayfa", t.SonEkran);
             Assert.Contains("Label OgrenciAdi: Ali Yılmaz (ali)", t.SonEkran);
-            Assert.Contains("Label imgAkce: 15", t.SonEkran);
+            Assert.Contains("Label imgAkce: " + sunucu.Sql("select toplamaltin from mobil_jaldeno_ogrenci where ogrencikullaniciadi='ali'"), t.SonEkran);
         }
     }
 }

@@ -61,6 +61,14 @@ namespace SellaRa.Tests
             return this;
         }
 
+        // Starts the app and logs in from the Login page.
+        public Telefon Giris(string kullanici, string sifre)
+        {
+            Ac();
+            foreach (var k in new[] { "yaz txtKullaniciAdiOgr " + kullanici, "yaz txtParolaOgr " + sifre, "dokun Giriş Yap" }) Komut(k);
+            return this;
+        }
+
         public Telefon Calistir(params string[] komutlar)
         {
             Ac();

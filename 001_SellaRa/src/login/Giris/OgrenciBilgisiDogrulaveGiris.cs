@@ -153,6 +153,7 @@ namespace SellaRa.login.Giris
                 {
                     String[] temp = util.webservis.Destek88Mobil("select yapilantestadedi, dogrucevap, yanliscevap, boscevap, toplamcevapsuresi, ortalamacevapsuresi, toplamaltin, sonyapilantest from mobil_jaldeno_ogrenci where ogrencikullaniciadi='" + SqlIcinKacis(_App.KullanıcıAdı) + "'").Split('|');
                     _App.AnaVTGelenYapilanTestAdedi = int.Parse(temp[0]);
+                    _App.YapilanTestAdedi = _App.AnaVTGelenYapilanTestAdedi;
                     _App.AnaVTGelenDogruCevap = int.Parse(temp[1]);
                     _App.AnaVTGelenYanlisCevap = int.Parse(temp[2]);
                     _App.AnaVTGelenBosCevap = int.Parse(temp[3]);

@@ -1,0 +1,123 @@
+using System.IO;
+using Xunit;
+
+namespace SellaRa.Tests
+{
+    [Collection("Sunucu")]
+    public class UygulamaTestleri
+    {
+        readonly SunucuOrtami sunucu;
+        public UygulamaTestleri(SunucuOrtami sunucu) { this.sunucu = sunucu; }
+
+        string Ogrenci(string kullanici, string sutunlar) =>
+            sunucu.Sql("select " + sutunlar + " from mobil_jaldeno_ogrenci where ogrencikullaniciadi='" + kullanici + "'");
+
+        static Telefon TestSec(string kullanici, string sifre)
+        {
+            var t = new Telefon().Giris(kullanici, sifre);
+            t.Komut("dokun imgTest1");
+            return t;
+        }
+
+        [Fact]
+        public void TestCozulurSonucuSunucuyaVeToplamlaraGider()
+        {
+            var once = Ogrenci("ali", "yapilantestadedi");
+            var t = TestSec("ali", "ali123");
+            Assert.Contains("- [0] TÜMÜ", t.SonEkran);
+            Assert.Contains("[0] Sayıları Tanıyalım | 3", t.Komut("dokun Ara"));
+            Assert.Contains("Label lblSoruAdedi: 1/3", t.Komut("dokun Başla"));
+            Assert.True(File.Exists(Path.Combine(t.Veri, "files/SoruResim/5011.jpg")) && File.Exists(Path.Combine(t.Veri, "files/SoruSes/5013.mp3")));
+
+            var altin = int.Parse(Ogrenci("ali", "toplamaltin"));
+            Assert.Contains("Label lblOdul: " + (altin + 1), t.Komut("dokun ASecenek"));
+            t.Komut("bekle 5");
+            Assert.Contains("Label lblSoruAdedi: 3/3", t.Komut("bekle 35"));
+            var sonuc = t.Komut("dokun CSecenek");
+            Assert.Contains("Label lblDogruSayisiSonuc: 2", sonuc);
+            Assert.Contains("Label lblBosSayisiSonuc: 1", sonuc);
+            Assert.EndsWith("|2|0|1", sunucu.Sql("select testno, dogrucevap, yanliscevap, boscevap from mobil_jaldeno_test_rapor order by id desc limit 1"));
+            Assert.Equal(int.Parse(once) + 1, int.Parse(Ogrenci("ali", "yapilantestadedi")));
+
+            var menu = t.Komut("dokun Tamam");
+            t.Kapat();
+            Assert.StartsWith("=== ekran: Anasayfa", menu);
+            Assert.Contains("Label imgAkce: " + Ogrenci("ali", "toplamaltin"), menu);
+        }
+
+        [Fact]
+        public void RastgeleSorularSeviyedenGelir()
+        {
+            var t = TestSec("ali", "ali123");
+            t.Komut("dokun Ara");
+            Assert.Contains("Label lblSoruAdedi: 1/6", t.Komut("dokun btnRasgeleSoru"));
+            for (int i = 0; i < 6; i++) { t.Komut("dokun ASecenek"); t.Komut("bekle 5"); }
+            t.Kapat();
+            Assert.Contains("=== ekran: YapilanUygulamaSonucu", t.Cikti);
+            Assert.StartsWith("Rastgele0|OKUL ÖNCESİ 5 YAŞ|6", sunucu.Sql("select testno, testseviye, testtekitoplamsoru from mobil_jaldeno_test_rapor order by id desc limit 1"));
+        }
+
+        [Fact]
+        public void RaporlarBitenTestleriGosterirToplamlariDegistirmez()
+        {
+            var t = new Telefon().Giris("ayse", "ayse123");
+            Assert.Contains("Uyarı:  | Test Bulunamadı! [Tamam]", t.Komut("dokun imgRapor"));
+            t.Kapat();
+
+            var id = Ogrenci("mert", "ogrenciid");
+            sunucu.Sql("insert into mobil_jaldeno_test_rapor(ogrenciid, testno, testtarihi, testadi, testseviye, testtekitoplamsoru, cevaplanansorusayisi, dogrucevap, yanliscevap, boscevap, cevaplarintoplamsuresi, ortalamacevapsuresi, kazanilanaltin, ekstraodul) values(" + id + ", '502', '2026-11-02 10:00:00', 'Şekilleri Tanıyalım', 'OKUL ÖNCESİ 5 YAŞ', 3, 2, 1, 1, 1, '9', '4.5', 1, 0)");
+            var once = Ogrenci("mert", "yapilantestadedi, toplamaltin");
+            t = new Telefon().Giris("mert", "mert123");
+            Assert.Contains("- [0] 2.11.2026 10:00:00 | Şekilleri Tanıyalım | 1 | 1 | 1", t.Komut("dokun imgRapor"));
+            var sonuc = t.Komut("dokun Şekilleri Tanıyalım");
+            t.Kapat();
+            Assert.Contains("Label lblDogruSayisiSonuc: 1", sonuc);
+            Assert.Contains("Label lblSorusayisiSonuc: 3", sonuc);
+            Assert.Equal(once, Ogrenci("mert", "yapilantestadedi, toplamaltin"));
+        }
+
+        [Fact]
+        public void BaglantisizBitenTestCihazdaKalirSonrakiAcilistaAktarilir()
+        {
+            string Sayi() => sunucu.Sql("select count(*) from mobil_jaldeno_test_rapor where ogrenciid=" + Ogrenci("can", "ogrenciid"));
+            var t = TestSec("can", "can123");
+            t.Komut("dokun Ara");
+            t.Komut("dokun Başla");
+            var once = Sayi();
+            t.Komut("dokun ASecenek"); t.Komut("bekle 5");
+            t.Komut("dokun BSecenek"); t.Komut("bekle 5");
+            t.Komut("ucak");
+            Assert.Contains("=== ekran: YapilanUygulamaSonucu", t.Komut("dokun CSecenek"));
+            t.Kapat();
+            Assert.Equal(once, Sayi());
+
+            Assert.StartsWith("=== ekran: Anasayfa", t.Calistir().SonEkran);
+            Assert.Equal(int.Parse(once) + 1, int.Parse(Sayi()));
+            t.Calistir();
+            Assert.Equal(int.Parse(once) + 1, int.Parse(Sayi()));
+        }
+
+        [Fact]
+        public void BedavaTestleriBitenLisanssizOgrenciAbonelige()
+        {
+            var t = TestSec("mert", "mert123");
+            t.Komut("dokun Ara");
+            Assert.StartsWith("=== ekran: AbonelikTalep", t.Komut("dokun Başla"));
+            t.Kapat();
+        }
+
+        [Fact]
+        public void HataKontrolcusuSesVeGorselHatasiBildirir()
+        {
+            var t = TestSec("ayse", "ayse123");
+            t.Komut("dokun Ara");
+            t.Komut("dokun Başla");
+            Assert.Contains("Toast: Ses Hata Bilgisi Gönderildi!", t.Komut("dokun DebugTool1"));
+            Assert.Contains("Toast: Görsel Hata Bilgisi Gönderildi!", t.Komut("dokun DebugTool2"));
+            Assert.Equal("var|var", sunucu.Sql("select SesHatasi, GorselHatasi from TableSoru where SORUNO='4011'"));
+            t.Komut("dokun ASecenek");
+            Assert.Contains("Uyarı:  | Bu hata bildirilmiş! [Tamam]", t.Komut("dokun DebugTool1"));
+            t.Kapat();
+        }
+    }
+}
