@@ -38,7 +38,7 @@ namespace Cihaz
             var sayfa = UstSayfa();
             sb.AppendLine("=== ekran: " + sayfa.GetType().Name + (string.IsNullOrEmpty(sayfa.Title) ? "" : " (" + sayfa.Title + ")") + " ===");
             var sekme = Sekmeler();
-            if (sekme != null)
+            if (sekme != null && PopupNavigation.Instance.PopupStack.Count == 0)
                 sb.AppendLine("Sekmeler: " + string.Join(" ", sekme.Children.Select(c => c == sekme.CurrentPage ? "[" + c.Title + "]" : c.Title)));
             Ogeler(sayfa, sb, "");
             lock (Android.Widget.Toast.Gosterilenler)

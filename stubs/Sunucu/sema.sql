@@ -82,17 +82,19 @@ INSERT INTO TableTestSoru VALUES ('401', '4011', 1, 'var'), ('401', '4012', 2, '
   ('502', '5021', 1, 'var'), ('502', '5022', 2, 'var'), ('502', '5023', 3, 'var');
 
 -- Registered, unlicensed students to log in with (user name / password): ali / ali123; ayse / ayse123 may report
--- question errors; mert / mert123 has used up the free tests; ece / ece123 and can / can123 as well.
+-- question errors; mert / mert123 has used up the free tests; ece / ece123, can / can123 and selin / selin123 as well.
 INSERT INTO mobil_jaldeno_ogrenci (ogrencikullaniciadi, eposta, ogrenciparola, il, ilce, kurumadi, ogrenciadisoyadi, cinsiyet,
   ogrenciseviye, cevapsuresi, veliadisoyadi, velitelefonno, testseviye, yapilantestadedi, onay, lisansdurumu, toplamaltin,
   hatakontrolonay, hatakontroldurum, olusturmatarihi) VALUES
-  ('ali', 'ali.veli@posta.example', 'ali123', 'İstanbul', 'Kadıköy', 'Papatya Anaokulu', 'Ali Yılmaz', 'Erkek',
+  ('ali', 'ali.veli@posta.example', 'ali123', 'İstanbul', 'Kadıköy', 'Papatya Anaokulu', 'Ali Yılmaz', 'ERKEK',
    'OKUL ÖNCESİ 5 YAŞ', 30, 'Veli Yılmaz', '5551112233', 'OKUL ÖNCESİ 5 YAŞ', 0, 'var', 'yok', 15, 'yok', 'aktif', NOW()),
-  ('ayse', 'ayse.veli@posta.example', 'ayse123', 'Ankara', 'Çankaya', 'Lale Anaokulu', 'Ayşe Demir', 'Kız',
+  ('ayse', 'ayse.veli@posta.example', 'ayse123', 'Ankara', 'Çankaya', 'Lale Anaokulu', 'Ayşe Demir', 'KIZ',
    'OKUL ÖNCESİ 4 YAŞ', 30, 'Fatma Demir', '5552223344', 'OKUL ÖNCESİ 4 YAŞ', 0, 'var', 'yok', 15, 'var', 'aktif', NOW()),
-  ('mert', 'mert.veli@posta.example', 'mert123', 'İzmir', 'Konak', 'Deniz Anaokulu', 'Mert Kaya', 'Erkek',
+  ('mert', 'mert.veli@posta.example', 'mert123', 'İzmir', 'Konak', 'Deniz Anaokulu', 'Mert Kaya', 'ERKEK',
    'OKUL ÖNCESİ 5 YAŞ', 30, 'Can Kaya', '5553334455', 'OKUL ÖNCESİ 5 YAŞ', 16, 'var', 'yok', 40, 'yok', 'aktif', NOW()),
-  ('ece', 'ece.veli@posta.example', 'ece123', 'İstanbul', 'Üsküdar', 'Martı Anaokulu', 'Ece Şahin', 'Kız',
+  ('ece', 'ece.veli@posta.example', 'ece123', 'İstanbul', 'Üsküdar', 'Martı Anaokulu', 'Ece Şahin', 'KIZ',
    'OKUL ÖNCESİ 4 YAŞ', 30, 'Zehra Şahin', '5554445566', 'OKUL ÖNCESİ 4 YAŞ', 0, 'var', 'yok', 15, 'yok', 'aktif', NOW()),
-  ('can', 'can.veli@posta.example', 'can123', 'Ankara', 'Keçiören', 'Kardelen Anaokulu', 'Can Öztürk', 'Erkek',
-   'OKUL ÖNCESİ 5 YAŞ', 30, 'Murat Öztürk', '5556667788', 'OKUL ÖNCESİ 5 YAŞ', 0, 'var', 'yok', 15, 'yok', 'aktif', NOW());
+  ('can', 'can.veli@posta.example', 'can123', 'Ankara', 'Keçiören', 'Kardelen Anaokulu', 'Can Öztürk', 'ERKEK',
+   'OKUL ÖNCESİ 5 YAŞ', 30, 'Murat Öztürk', '5556667788', 'OKUL ÖNCESİ 5 YAŞ', 0, 'var', 'yok', 15, 'yok', 'aktif', NOW()),
+  ('selin', 'selin.veli@posta.example', 'selin123', 'İstanbul', 'Kadıköy', 'Gökkuşağı Anaokulu', 'Selin Aydın', 'KIZ',
+   'OKUL ÖNCESİ 4 YAŞ', 30, 'Elif Aydın', '5557778899', 'OKUL ÖNCESİ 4 YAŞ', 0, 'var', 'yok', 15, 'yok', 'aktif', NOW());

@@ -157,7 +157,7 @@ namespace SellaRa
                     if (_App.ogrenciSorgusu[0] != "")
                     {
                         string Tno = "";
-                        Tno += "(" + _App.TelefonNo.Substring(0, 3) + ") ";
+                        Tno += "(" + _App.TelefonNo.Substring(0, 3) + ")";
                         Tno += _App.TelefonNo.Substring(3, 3) + " ";
                         Tno += _App.TelefonNo.Substring(6, 2) + " ";
                         Tno += _App.TelefonNo.Substring(8, 2);
@@ -209,6 +209,9 @@ namespace SellaRa
             {
                 btnKaydet.Text = "Kaydet";
                 txtOgrenciAdi.IsEnabled = false;
+                FrameSehirlbl.IsVisible = false; FrameSehirPicker.IsVisible = true;
+                Frameilcelbl.IsVisible = false; FrameilcePicker.IsVisible = true;
+                FrameOkullbl.IsVisible = false; FrameOkulPicker.IsVisible = true;
                 txtTelefon.IsEnabled = true;
                 txtEmail.IsEnabled = true;
                 SliderTestSuresi.IsEnabled = true;
@@ -360,6 +363,11 @@ namespace SellaRa
 
             string zaman = DateTime.Now.ToString("yyyy-MM-dd HH:mm");
             util.webservis.Destek88Mobil("insert into mobil_jaldeno_dogrulama(zaman,telefon,kod,aciklama) values('" + zaman + "','" + SqlDegeri(telefonNo) + "','" + SqlDegeri(Kod) + "','Bilgileri Sıfırlama')");
+            string SmsMesajı = Kod + " Tek kullanımlık kodunuzu kimseyle paylaşmayınız!";
+            if (_App.varsayilan_sms_operator == "kobikom")
+                util.SMS.Kobikom(telefonNo, SmsMesajı, "JALDENO", _App.kobikomid, _App.kobikomsecret);
+            else
+                util.SMS.EvYapan(telefonNo, SmsMesajı, "JALDENO", _App.evyapanid, _App.evyapansecret);
 
             Xamarin.Forms.Device.StartTimer(TimeSpan.FromSeconds(2), () =>
             {
