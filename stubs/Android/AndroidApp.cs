@@ -26,7 +26,7 @@ namespace Android.Content
     }
 
     [Flags]
-    public enum ActivityFlags { ClearTop = 0x4000000, NewTask = 0x10000000, SingleTop = 0x20000000 }
+    public enum ActivityFlags { ClearTop = 0x4000000 }
 
     public class Intent
     {
@@ -42,9 +42,9 @@ namespace Android.Content.PM
     public enum Permission { Denied = -1, Granted = 0 }
 
     [Flags]
-    public enum ConfigChanges { Orientation = 0x80, ScreenSize = 0x400, UiMode = 0x200, SmallestScreenSize = 0x800 }
+    public enum ConfigChanges { Orientation = 0x80, ScreenSize = 0x400 }
 
-    public enum ScreenOrientation { Unspecified = -1, Landscape = 0, Portrait = 1, Sensor = 4 }
+    public enum ScreenOrientation { Landscape = 0, Portrait = 1 }
 }
 
 namespace Android.Content.Res
@@ -53,7 +53,7 @@ namespace Android.Content.Res
 
     public enum Orientation { Undefined = 0, Portrait = 1, Landscape = 2 }
 
-    public enum UiMode { TypeUndefined = 0, TypeNormal = 1, TypeDesk = 2, TypeCar = 3, TypeTelevision = 4, TypeAppliance = 5, TypeWatch = 6 }
+    public enum UiMode { TypeUndefined = 0, TypeNormal = 1, TypeDesk = 2, TypeTelevision = 4 }
 
     public class Configuration
     {
@@ -90,7 +90,7 @@ namespace Android.Content.Res
 
 namespace Android.OS
 {
-    public enum BuildVersionCodes { R = 30, S = 31, Tiramisu = 33 }
+    public enum BuildVersionCodes { Tiramisu = 33 }
 
     public static class Build
     {
@@ -136,7 +136,7 @@ namespace Android.App
     using Android.OS;
     using Android.Views;
 
-    public enum Result { Canceled = 0, FirstUser = 1, Ok = -1 }
+    public enum Result { Canceled = 0, Ok = -1 }
 
     public class Activity : Context
     {

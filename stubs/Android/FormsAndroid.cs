@@ -91,7 +91,6 @@ namespace Xamarin.Forms.Platform.Android
             Application.Gosterildi += Ciz;
             Application.Current = application;
             if (application.MainPage != null) Ciz(application.MainPage);
-            application.SendStart();
         }
 
         void Ciz(Element e)

@@ -2,6 +2,7 @@
 # Starts the server stand-in's MariaDB (Debian's mariadb-server) on a private data folder, on 127.0.0.1, and loads
 # sema.sql into a new folder. Usage: veritabani.sh [data folder, default stubs/Sunucu/veri] ; port: SELLARA_DB_PORT (3307).
 set -euo pipefail
+export PATH="$PATH:/usr/sbin:/usr/bin"
 cd "$(dirname "$0")"
 VERI=$(realpath -m "${1:-veri}")
 PORT=${SELLARA_DB_PORT:-3307}

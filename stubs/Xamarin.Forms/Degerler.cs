@@ -60,12 +60,6 @@ namespace Xamarin.Forms
         public Thickness(double left, double top, double right, double bottom) { Left = left; Top = top; Right = right; Bottom = bottom; }
     }
 
-    public struct CornerRadius
-    {
-        public double TopLeft;
-        public CornerRadius(double uniformRadius) { TopLeft = uniformRadius; }
-    }
-
     public enum GridUnitType { Absolute, Star, Auto }
 
     public struct GridLength

@@ -15,26 +15,19 @@ namespace Xamarin.Forms
         public Color BackgroundColor { get => arkaPlan; set => Ata(ref arkaPlan, value); }
         public double WidthRequest { get; set; } = -1;
         public double HeightRequest { get; set; } = -1;
-        public double Opacity { get; set; } = 1;
         public ResourceDictionary Resources { get; set; } = new ResourceDictionary();
-        public Style Style { get; set; }
         public IList<Behavior> Behaviors { get; }
-        public bool IsFocused { get; private set; }
 
         public VisualElement()
         {
             Behaviors = new DavranisListesi(this);
         }
 
-        public bool Focus() { IsFocused = true; return true; }
-        public void Unfocus() { IsFocused = false; }
-
         class DavranisListesi : System.Collections.ObjectModel.Collection<Behavior>
         {
             readonly BindableObject sahip;
             public DavranisListesi(BindableObject sahip) { this.sahip = sahip; }
             protected override void InsertItem(int index, Behavior item) { base.InsertItem(index, item); item.Bagla(sahip); }
-            protected override void RemoveItem(int index) { this[index].Coz(sahip); base.RemoveItem(index); }
         }
     }
 
@@ -63,7 +56,6 @@ namespace Xamarin.Forms
     public enum ReturnType { Default, Done, Go, Next, Search, Send }
     public enum Aspect { AspectFit, AspectFill, Fill }
     public enum StackOrientation { Vertical, Horizontal }
-    public enum NamedSize { Default, Micro, Small, Medium, Large, Body, Header, Title, Subtitle, Caption }
 
     public class Keyboard
     {
@@ -75,20 +67,14 @@ namespace Xamarin.Forms
         public static Keyboard Email { get; } = new Keyboard("Email");
         public static Keyboard Numeric { get; } = new Keyboard("Numeric");
         public static Keyboard Telephone { get; } = new Keyboard("Telephone");
-        public static Keyboard Chat { get; } = new Keyboard("Chat");
-        public static Keyboard Url { get; } = new Keyboard("Url");
         public override string ToString() => ad;
     }
 
     public static class Device
     {
-        public const string Android = "Android";
-        public const string iOS = "iOS";
-        public static string RuntimePlatform => Android;
         public static TargetIdiom Idiom { get; set; } = TargetIdiom.Phone;
         public static void StartTimer(TimeSpan interval, Func<bool> callback) => Internals.MainLoop.Current.StartTimer(interval, callback);
         public static void BeginInvokeOnMainThread(Action action) => Internals.MainLoop.Current.Post(_ => action(), null);
-        public static double GetNamedSize(NamedSize size, Type targetElementType) => XamlDonusum.AdliBoyut(size.ToString());
     }
 
     public enum TargetIdiom { Unsupported, Phone, Tablet, Desktop, TV, Watch }
@@ -145,8 +131,6 @@ namespace Xamarin.Forms
         public bool IsPassword { get; set; }
         public TextAlignment HorizontalTextAlignment { get; set; }
         public TextAlignment VerticalTextAlignment { get; set; }
-        public event EventHandler Completed;
-        public void SendCompleted() => Completed?.Invoke(this, EventArgs.Empty);
     }
 
     public class TextChangedEventArgs : EventArgs
@@ -215,7 +199,6 @@ namespace Xamarin.Forms
     public class BoxView : View
     {
         public Color Color { get; set; }
-        public CornerRadius CornerRadius { get; set; }
     }
 
     public class ActivityIndicator : View
@@ -234,7 +217,6 @@ namespace Xamarin.Forms
         public FontAttributes FontAttributes { get; set; }
         public Color TextColor { get; set; }
         public BindingBase ItemDisplayBinding { get; set; }
-        public IList<string> Items { get; } = new List<string>();
 
         public IList ItemsSource
         {
@@ -259,7 +241,7 @@ namespace Xamarin.Forms
             set => SelectedIndex = Ogeler().IndexOf(value);
         }
 
-        public IList Ogeler() => kaynak ?? (IList)Items;
+        public IList Ogeler() => kaynak ?? new object[0];
 
         public string Gosterim(object oge)
         {
@@ -270,17 +252,13 @@ namespace Xamarin.Forms
         public event EventHandler SelectedIndexChanged;
     }
 
-    public enum ListViewCachingStrategy { RetainElement, RecycleElement }
-
     public class ListView : View
     {
         IEnumerable kaynak;
         object secili;
         public bool HasUnevenRows { get; set; }
-        public int RowHeight { get; set; }
         public DataTemplate ItemTemplate { get; set; }
         public object Header { get; set; }
-        public Color SeparatorColor { get; set; }
 
         public IEnumerable ItemsSource
         {

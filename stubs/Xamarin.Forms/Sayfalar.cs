@@ -38,10 +38,6 @@ namespace Xamarin.Forms
         // The page on top: the newest modal page, else the main page.
         public Page UstSayfa => Modallar.LastOrDefault() ?? anaSayfa;
 
-        protected virtual void OnStart() { }
-        protected virtual void OnSleep() { }
-        protected virtual void OnResume() { }
-        public void SendStart() => OnStart();
     }
 
     public sealed class Uyari
@@ -60,19 +56,14 @@ namespace Xamarin.Forms
 
     public interface INavigation
     {
-        IReadOnlyList<Page> NavigationStack { get; }
-        IReadOnlyList<Page> ModalStack { get; }
         Task PushAsync(Page page);
         Task PushAsync(Page page, bool animated);
         Task<Page> PopAsync();
         Task<Page> PopAsync(bool animated);
-        Task PopToRootAsync();
         Task PushModalAsync(Page page);
         Task PushModalAsync(Page page, bool animated);
         Task<Page> PopModalAsync();
         Task<Page> PopModalAsync(bool animated);
-        void RemovePage(Page page);
-        void InsertPageBefore(Page page, Page before);
     }
 
     // A page's navigation, found through its parents as in Forms.
@@ -90,17 +81,10 @@ namespace Xamarin.Forms
 
         static Application Uygulama => Application.Current;
 
-        public IReadOnlyList<Page> NavigationStack
-        {
-            get { for (Element e = sayfa; e != null; e = e.Parent) if (e is NavigationPage n) return n.Yigin; return new Page[0]; }
-        }
-        public IReadOnlyList<Page> ModalStack => Uygulama.Modallar;
-
         public Task PushAsync(Page page) => PushAsync(page, true);
         public Task PushAsync(Page page, bool animated) { Yigin().Ekle(page); return Task.CompletedTask; }
         public Task<Page> PopAsync() => PopAsync(true);
         public Task<Page> PopAsync(bool animated) => Task.FromResult(Yigin().Cikar());
-        public Task PopToRootAsync() { var y = Yigin(); while (y.Yigin.Count > 1) y.Cikar(); return Task.CompletedTask; }
 
         public Task PushModalAsync(Page page) => PushModalAsync(page, true);
         public Task PushModalAsync(Page page, bool animated)
@@ -122,9 +106,6 @@ namespace Xamarin.Forms
             Uygulama.UstSayfa?.Gorundu();
             return Task.FromResult(p);
         }
-
-        public void RemovePage(Page page) => Yigin().Sil(page);
-        public void InsertPageBefore(Page page, Page before) => Yigin().Araya(page, before);
     }
 
     public class Page : VisualElement
@@ -172,10 +153,7 @@ namespace Xamarin.Forms
         public NavigationPage(Page root) { Yigin.Add(root); root.Parent = this; }
 
         public Page CurrentPage => Yigin.LastOrDefault();
-        public Page RootPage => Yigin.FirstOrDefault();
-        public Color BarBackgroundColor { get; set; }
-        public Color BarTextColor { get; set; }
-        public override IEnumerable<Element> Cocuklar => Yigin.Take(1).Concat(Yigin.Skip(1));
+        public override IEnumerable<Element> Cocuklar => Yigin;
 
         public static void SetHasNavigationBar(BindableObject page, bool value) { if (!value) cubuksuz.AddOrUpdate(page, true); else cubuksuz.Remove(page); }
         public static bool GetHasNavigationBar(BindableObject page) => !cubuksuz.TryGetValue(page, out _);
@@ -197,9 +175,6 @@ namespace Xamarin.Forms
             return p;
         }
 
-        internal void Sil(Page p) => Yigin.Remove(p);
-        internal void Araya(Page p, Page once) { Yigin.Insert(Yigin.IndexOf(once), p); p.Parent = this; }
-
         internal override void Gorundu() { base.Gorundu(); CurrentPage?.Gorundu(); }
 
         protected override bool OnBackButtonPressed()
@@ -213,7 +188,6 @@ namespace Xamarin.Forms
     {
         T secili;
         public IList<T> Children { get; }
-        public event EventHandler CurrentPageChanged;
 
         protected MultiPage() { Children = new ElementListesi<T>(this); }
 
@@ -225,7 +199,6 @@ namespace Xamarin.Forms
                 if (ReferenceEquals(secili, value)) return;
                 secili = value;
                 OnPropertyChanged();
-                CurrentPageChanged?.Invoke(this, EventArgs.Empty);
                 value?.Gorundu();
             }
         }
@@ -235,11 +208,5 @@ namespace Xamarin.Forms
         protected override bool OnBackButtonPressed() => CurrentPage?.SendBackButtonPressed() ?? false;
     }
 
-    public class TabbedPage : MultiPage<Page>
-    {
-        public Color BarBackgroundColor { get; set; }
-        public Color BarTextColor { get; set; }
-        public Color SelectedTabColor { get; set; }
-        public Color UnselectedTabColor { get; set; }
-    }
+    public class TabbedPage : MultiPage<Page> { }
 }

@@ -137,7 +137,6 @@ namespace Xamarin.Forms
         public object Renderer { get; set; }
 
         public string StyleId { get; set; }
-        public string AutomationId { get; set; }
 
         internal override object UstBaglam => Parent?.BindingContext;
         internal override IEnumerable<BindableObject> BaglamCocuklari => Cocuklar;
@@ -211,7 +210,6 @@ namespace Xamarin.Forms
     public abstract class Behavior : BindableObject
     {
         internal abstract void Bagla(BindableObject o);
-        internal abstract void Coz(BindableObject o);
     }
 
     public abstract class Behavior<T> : Behavior where T : BindableObject
@@ -219,7 +217,6 @@ namespace Xamarin.Forms
         protected virtual void OnAttachedTo(T bindable) { }
         protected virtual void OnDetachingFrom(T bindable) { }
         internal override void Bagla(BindableObject o) => OnAttachedTo((T)o);
-        internal override void Coz(BindableObject o) => OnDetachingFrom((T)o);
     }
 
     public class DataTemplate
@@ -276,11 +273,6 @@ namespace Xamarin.Forms
             List<Delegate> hedef;
             lock (aboneler) hedef = aboneler.Where(a => a.mesaj == message && a.tip.IsAssignableFrom(typeof(TSender)) && a.abone.IsAlive).Select(a => a.cb).ToList();
             foreach (var cb in hedef) cb.DynamicInvoke(sender);
-        }
-
-        public static void Unsubscribe<TSender>(object subscriber, string message) where TSender : class
-        {
-            lock (aboneler) aboneler.RemoveAll(a => a.abone.Target == subscriber && a.mesaj == message);
         }
     }
 }

@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Runtime.CompilerServices;
 
 namespace Xamarin.Forms
 {
@@ -46,44 +45,31 @@ namespace Xamarin.Forms
     public class StackLayout : Layout<View>
     {
         public StackOrientation Orientation { get; set; }
-        public double Spacing { get; set; } = 6;
     }
 
     public class RelativeLayout : Layout<View> { }
 
     public enum AbsoluteLayoutFlags { None = 0, XProportional = 1, YProportional = 2, WidthProportional = 4, HeightProportional = 8, PositionProportional = 3, SizeProportional = 12, All = 15 }
 
+    // Positions only: the stand-in lays nothing out, so the values are accepted and dropped.
     public class AbsoluteLayout : Layout<View>
     {
-        public const double AutoSize = -1;
-        static readonly ConditionalWeakTable<BindableObject, Tuple<Rectangle>> sinirlar = new ConditionalWeakTable<BindableObject, Tuple<Rectangle>>();
-        static readonly ConditionalWeakTable<BindableObject, Tuple<AbsoluteLayoutFlags>> bayraklar = new ConditionalWeakTable<BindableObject, Tuple<AbsoluteLayoutFlags>>();
-
-        public static void SetLayoutBounds(BindableObject bindable, Rectangle bounds) { sinirlar.AddOrUpdate(bindable, Tuple.Create(bounds)); }
-        public static Rectangle GetLayoutBounds(BindableObject bindable) => sinirlar.TryGetValue(bindable, out var r) ? r.Item1 : new Rectangle(0, 0, AutoSize, AutoSize);
-        public static void SetLayoutFlags(BindableObject bindable, AbsoluteLayoutFlags flags) { bayraklar.AddOrUpdate(bindable, Tuple.Create(flags)); }
-        public static AbsoluteLayoutFlags GetLayoutFlags(BindableObject bindable) => bayraklar.TryGetValue(bindable, out var f) ? f.Item1 : AbsoluteLayoutFlags.None;
+        public static void SetLayoutBounds(BindableObject bindable, Rectangle bounds) { }
+        public static void SetLayoutFlags(BindableObject bindable, AbsoluteLayoutFlags flags) { }
     }
 
     public class Grid : Layout<View>
     {
-        static readonly ConditionalWeakTable<BindableObject, int[]> konumlar = new ConditionalWeakTable<BindableObject, int[]>();
-
         public RowDefinitionCollection RowDefinitions { get; set; } = new RowDefinitionCollection();
         public ColumnDefinitionCollection ColumnDefinitions { get; set; } = new ColumnDefinitionCollection();
-        public double RowSpacing { get; set; } = 6;
-        public double ColumnSpacing { get; set; } = 6;
         public new IGridList<View> Children => (IGridList<View>)base.Children;
 
         internal override IList<View> YeniListe() => new GridListesi(this);
 
-        static int[] Konum(BindableObject b) => konumlar.GetValue(b, _ => new[] { 0, 0, 1, 1 });
-        public static void SetRow(BindableObject bindable, int value) => Konum(bindable)[0] = value;
-        public static int GetRow(BindableObject bindable) => Konum(bindable)[0];
-        public static void SetColumn(BindableObject bindable, int value) => Konum(bindable)[1] = value;
-        public static int GetColumn(BindableObject bindable) => Konum(bindable)[1];
-        public static void SetRowSpan(BindableObject bindable, int value) => Konum(bindable)[2] = value;
-        public static void SetColumnSpan(BindableObject bindable, int value) => Konum(bindable)[3] = value;
+        // Cells only place a view: accepted and dropped, as nothing is laid out.
+        public static void SetRow(BindableObject bindable, int value) { }
+        public static void SetColumn(BindableObject bindable, int value) { }
+        public static void SetColumnSpan(BindableObject bindable, int value) { }
 
         public interface IGridList<T> : IList<T> where T : View
         {
@@ -93,12 +79,7 @@ namespace Xamarin.Forms
         class GridListesi : ElementListesi<View>, IGridList<View>
         {
             public GridListesi(Element sahip) : base(sahip) { }
-            public void Add(View view, int left, int top)
-            {
-                SetColumn(view, left);
-                SetRow(view, top);
-                Add(view);
-            }
+            public void Add(View view, int left, int top) => Add(view);
         }
     }
 
