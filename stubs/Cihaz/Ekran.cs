@@ -83,6 +83,9 @@ namespace Cihaz
             }
         }
 
+        // Whether one of a list row's texts is the one looked for.
+        public static bool SatirdaVar(Element gorunum, object oge, string yazi) => Yazilar(gorunum, oge).Split(" | ").Contains(yazi);
+
         public static string Yazilar(Element gorunum, object oge) =>
             gorunum == null ? oge?.ToString() : string.Join(" | ", Gorunenler(gorunum).OfType<Label>().Select(x => Tek(x.Text)).Where(x => x != ""));
 

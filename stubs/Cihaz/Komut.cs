@@ -96,7 +96,7 @@ namespace Cihaz
             }
             foreach (var l in Ekran.Gorunenler(sayfa).OfType<ListView>())
                 foreach (var (oge, gorunum) in l.Satirlar())
-                    if (Ekran.Yazilar(gorunum, oge).Split(" | ").Contains(hedef)) { l.SelectedItem = oge; return; }
+                    if (Ekran.SatirdaVar(gorunum, oge, hedef)) { l.SelectedItem = oge; return; }
             throw new InvalidOperationException("Dokunulacak yer yok: " + hedef);
         }
 
@@ -111,7 +111,7 @@ namespace Cihaz
                     break;
                 case ListView l:
                     var satirlar = l.Satirlar().ToList();
-                    l.SelectedItem = sayi ? satirlar[sira].oge : satirlar.First(s => Ekran.Yazilar(s.gorunum, s.oge).Split(" | ").Contains(secim)).oge;
+                    l.SelectedItem = sayi ? satirlar[sira].oge : satirlar.First(s => Ekran.SatirdaVar(s.gorunum, s.oge, secim)).oge;
                     break;
                 case SelectionView sv:
                     var ogeler = sv.ItemsSource.Cast<object>().Select(o => o.ToString()).ToList();

@@ -62,7 +62,7 @@ namespace Xamarin.Forms.Xaml
         {
             lock (belgeler)
             {
-                if (belgeler.Count == 0 || !belgeler.ContainsKey(tip.FullName))
+                if (!belgeler.ContainsKey(tip.FullName))
                     foreach (var ad in tip.Assembly.GetManifestResourceNames().Where(n => n.EndsWith(".xaml", StringComparison.OrdinalIgnoreCase)))
                     {
                         using var s = tip.Assembly.GetManifestResourceStream(ad);
