@@ -2,6 +2,7 @@
 // loop. It starts the activity marked MainLauncher = true as Android does, then reads one command a line from
 // standard input and prints the top page after each step. Each step takes one second of the phone's clock.
 using System;
+using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -32,33 +33,44 @@ namespace Cihaz
             kaynak.Configuration = new Android.Content.Res.Configuration { Orientation = Android.Content.Res.Orientation.Landscape, SmallestScreenWidthDp = 392 };
 
             var dongu = MainLoop.Install();
-            dongu.Hata += e => { Console.WriteLine("!! Uygulama hatası: " + e.GetType().Name + ": " + e.Message); Console.Error.WriteLine(e); };
-
             var uygulama = Assembly.Load("SellaRa");
-            var tip = uygulama.GetTypes().First(t => t.GetCustomAttribute<Android.App.ActivityAttribute>()?.MainLauncher == true);
-            var aktivite = Activator.CreateInstance(tip);
-            tip.GetMethod("OnCreate", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(aktivite, new object[] { null });
-            dongu.RunUntilIdle();
-            Console.Write(Ekran.Yaz());
-            dongu.Advance(TimeSpan.FromSeconds(1));
-            Console.Write(Ekran.Yaz());
-
-            string satir;
-            while ((satir = Console.ReadLine()) != null)
+            // An exception that passed through the app's own code stops the app, as on Android; the device's own
+            // errors for a command it cannot carry out leave it running.
+            bool UygulamaninMi(Exception e) =>
+                e != null && (new StackTrace(e).GetFrames().Any(f => f.GetMethod()?.DeclaringType?.Assembly == uygulama) || UygulamaninMi(e.InnerException));
+            try
             {
-                satir = satir.Trim();
-                if (satir == "" || satir.StartsWith("#")) continue;
-                Console.WriteLine("> " + satir);
-                if (satir == "cikis") break;
-                var sure = 1.0;
-                try
-                {
-                    if (!Komut.Calistir(satir, ref sure))
-                        break;
-                }
-                catch (Exception e) { Console.WriteLine("!! " + e.Message); }
-                dongu.Advance(TimeSpan.FromSeconds(sure));
+                var tip = uygulama.GetTypes().First(t => t.GetCustomAttribute<Android.App.ActivityAttribute>()?.MainLauncher == true);
+                var aktivite = Activator.CreateInstance(tip);
+                tip.GetMethod("OnCreate", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(aktivite, new object[] { null });
+                dongu.RunUntilIdle();
                 Console.Write(Ekran.Yaz());
+                dongu.Advance(TimeSpan.FromSeconds(1));
+                Console.Write(Ekran.Yaz());
+
+                string satir;
+                while ((satir = Console.ReadLine()) != null)
+                {
+                    satir = satir.Trim();
+                    if (satir == "" || satir.StartsWith("#")) continue;
+                    Console.WriteLine("> " + satir);
+                    if (satir == "cikis") break;
+                    var sure = 1.0;
+                    try
+                    {
+                        if (!Komut.Calistir(satir, ref sure))
+                            break;
+                    }
+                    catch (Exception e) when (!UygulamaninMi(e)) { Console.WriteLine("!! " + e.Message); }
+                    dongu.Advance(TimeSpan.FromSeconds(sure));
+                    Console.Write(Ekran.Yaz());
+                }
+            }
+            catch (Exception e)
+            {
+                while (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
+                Console.WriteLine("Uygulama durdu: " + e.GetType().Name + ": " + e.Message);
+                Console.Error.WriteLine(e);
             }
             return 0;
         }

@@ -18,9 +18,6 @@ namespace Xamarin.Forms.Internals
         public static MainLoop Current { get; private set; }
         public DateTime Now { get; private set; } = DateTime.Now;
 
-        // Errors the app left unhandled on the main thread.
-        public event Action<Exception> Hata;
-
         public static MainLoop Install()
         {
             Current = new MainLoop { iplik = Thread.CurrentThread };
@@ -43,17 +40,11 @@ namespace Xamarin.Forms.Internals
             lock (zamanlayicilar) zamanlayicilar.Add((Now + interval, sayac++, interval, callback));
         }
 
-        void Calistir(Action a)
-        {
-            try { a(); }
-            catch (Exception e) { if (Hata == null) throw; Hata(e); }
-        }
-
         // Runs what is queued until nothing more arrives for a short while (work of other threads posts back).
         public void RunUntilIdle(int sessizMs = 60)
         {
             while (kuyruk.TryTake(out var is1, sessizMs))
-                Calistir(() => is1.cb(is1.state));
+                is1.cb(is1.state);
         }
 
         public void Advance(TimeSpan sure)
@@ -71,10 +62,7 @@ namespace Xamarin.Forms.Internals
                     zamanlayicilar.Remove(z);
                 }
                 if (z.zaman > Now) Now = z.zaman;
-                Calistir(() =>
-                {
-                    if (z.cb()) lock (zamanlayicilar) zamanlayicilar.Add((z.zaman + z.aralik, sayac++, z.aralik, z.cb));
-                });
+                if (z.cb()) lock (zamanlayicilar) zamanlayicilar.Add((z.zaman + z.aralik, sayac++, z.aralik, z.cb));
                 RunUntilIdle();
             }
             Now = hedef;

@@ -103,6 +103,9 @@ namespace SellaRa.Tests
             var t = TestSec("mert", "mert123");
             t.Komut("dokun Ara");
             Assert.StartsWith("=== ekran: AbonelikTalep", t.Komut("dokun Başla"));
+            var son = t.Komut("dokun Çıkış");
+            Assert.Contains("Uygulama durdu: PlatformNotSupportedException", son);
+            Assert.DoesNotContain("=== ekran: ", son);
             t.Kapat();
         }
 

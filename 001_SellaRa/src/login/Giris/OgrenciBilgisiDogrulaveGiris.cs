@@ -245,7 +245,7 @@ namespace SellaRa.login.Giris
 
                 //Son Giriş Tarihi Ayarı
                 DateTime simdikitarih = DateTime.Now;
-                webservis.Destek88Mobil("update mobil_jaldeno_ogrenci set sonuygulamagiristarihi='" + simdikitarih.ToString("yyyy-MM-dd HH:mm:ss") + "', OSVersion='" + _App.osVersion + "', APPVersion='" + _App.appVersion + "', mobilkalanbosalan='" + _App.KullanilabilirBosAlan + "' where ogrencikullaniciadi='" + SqlIcinKacis(_App.Eposta) + "'");
+                webservis.Destek88Mobil("update mobil_jaldeno_ogrenci set sonuygulamagiristarihi='" + simdikitarih.ToString("yyyy-MM-dd HH:mm:ss") + "', OSVersion='" + _App.osVersion + "', APPVersion='" + _App.appVersion + "', mobilkalanbosalan='" + _App.KullanilabilirBosAlan + "' where ogrencikullaniciadi='" + SqlIcinKacis(_App.KullanıcıAdı) + "'");
 
                 return true;
             }
