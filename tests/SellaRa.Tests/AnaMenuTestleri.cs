@@ -39,6 +39,7 @@ namespace SellaRa.Tests
             Assert.Contains("Button btnGoster1: [Gizle]", acik);
             Assert.Contains("Entry txtParolaOgr: ●●●●●●", t.Komut("dokun Gizle"));
             Assert.Contains("Toast: Çıkışa tekrar bas", t.Komut("geri"));
+            Assert.DoesNotContain("=== ekran: ", t.Komut("geri"));
             t.Kapat();
         }
 
@@ -63,6 +64,8 @@ namespace SellaRa.Tests
         {
             var t = new Telefon().Giris("selin", "selin123");
             Assert.Contains("Toast: Çıkışa tekrar bas", t.Komut("geri"));
+            foreach (var k in new[] { "sekme Ayarlar", "dokun btnKaydet", "dokun btnKaydet", "cevap Tamam" })
+                t.Komut(k);
             var ayarlar = t.Komut("sekme Ayarlar");
             foreach (var beklenen in new[] { "Entry txtOgrenciAdi: \"Selin Aydın\"", "Entry txtEmail: \"selin.veli@posta.example\"", "Entry txtTelefon: \"(555)777 88 99\"",
                 "Label lblSehir: İstanbul", "Label lblIlce: Kadıköy", "Label lblOkul: Gökkuşağı Anaokulu", "SeviyeSecim: 3 YAŞ; [4 YAŞ]", "CinsiyetSecim: [KIZ]", "SliderTestSuresi (Uygulama Süresi Seçiniz): 30 (pasif)" })
@@ -91,6 +94,9 @@ namespace SellaRa.Tests
             t.Giris("ali", "ali123");
             t.Komut("sekme Ayarlar");
             t.Komut("dokun btnKaydet");
+            t.Komut("dokun btnSifirla");
+            Assert.StartsWith("=== ekran: HesapDogrulamak", t.Komut("bekle 2"));
+            t.Komut("geri");
             t.Komut("dokun btnSifirla");
             Assert.StartsWith("=== ekran: HesapDogrulamak", t.Komut("bekle 2"));
             t.Komut("yaz txtdogrulamakodu " + sunucu.SonKod("5551112233"));

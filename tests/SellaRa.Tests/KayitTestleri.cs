@@ -1,3 +1,4 @@
+using DallaTor.Util;
 using Xunit;
 
 namespace SellaRa.Tests
@@ -13,7 +14,7 @@ namespace SellaRa.Tests
             var t = new Telefon().Ac();
             foreach (var k in new[] { "dokun Kaydol", "yaz txtAdSoyad zeynep ak", "sec OgrenciSeviye OKUL ÖNCESİ 4 YAŞ", "sec SehirPicker Ankara",
                 "sec IlcePicker Çankaya", "yaz txtTel " + telefon, "yaz txtkullaniciadi " + kullanici, "yaz txteposta " + kullanici + "@posta.test",
-                "yaz sifre1 gizli1", "yaz sifre2 gizli1" })
+                "yaz sifre1 gizli\\1", "yaz sifre2 gizli\\1" })
                 t.Komut(k);
             return t;
         }
@@ -31,7 +32,7 @@ namespace SellaRa.Tests
             Assert.Contains("Entry txtKullaniciAdiOgr: \"zeynep\"", ekran);
             Assert.Contains("Bildirim: JaldeNo Mobil: JaldeNo Mobil'e Hoşgeldiniz", t.Cikti);
             Assert.Contains("Toast: JaldeNo Mobil'e Kaydınız Yapılmıştır.", t.Cikti);
-            Assert.Contains("Zeynep Ak", sunucu.Sql("select ogrenciadisoyadi from mobil_jaldeno_ogrenci where ogrencikullaniciadi='zeynep'"));
+            Assert.Equal("Zeynep Ak |gizli\\1", sunucu.Sql("select ogrenciadisoyadi, ogrenciparola from mobil_jaldeno_ogrenci where ogrencikullaniciadi='zeynep'"));
             // kept on the device as the active user: the next start logs in straight to the main menu
             Assert.Contains("Label OgrenciAdi: Zeynep Ak", t.Calistir().SonEkran);
         }
@@ -47,6 +48,9 @@ namespace SellaRa.Tests
 
             t = KayitFormu("ali", "05557654329");
             Assert.Contains("Toast: Kullanıcı adı daha önce kullanılmış!", t.Komut("dokun Kaydet"));
+            t.Komut("ucak");
+            Assert.Contains("Uyarı:  | İnternet Bağlantısı Yok! [Tamam]", t.Komut("dokun Kaydet"));
+            Assert.DoesNotContain("Yükleniyor", t.Komut("cevap Tamam"));
             Assert.StartsWith("=== ekran: KaydolOgr", t.Kapat().SonEkran);
         }
 
@@ -59,6 +63,10 @@ namespace SellaRa.Tests
             t.Komut("yaz txtdogrulamakodu 000000");
             Assert.Contains("Uyarı:  | Onaylanmadı! [Tamam]", t.Komut("dokun Doğrula"));
             t.Komut("cevap Tamam");
+            t.Komut("ucak");
+            Assert.Contains("Uyarı:  | İnternet bağlantısı bulunamadı! [Tamam]", t.Komut("dokun Doğrula"));
+            Assert.DoesNotContain("Yükleniyor", t.Komut("cevap Tamam"));
+            t.Komut("ucak");
 
             Assert.Contains("Uyarı:  | Kod Doğrulanmadı! [Uygulamadan Çıkış] [Tekrar Kod Gönder]", t.Komut("bekle 120"));
             Assert.Contains("Sayaç frtTimer3: 01:59", t.Komut("cevap Tekrar Kod Gönder"));
@@ -66,6 +74,12 @@ namespace SellaRa.Tests
             Assert.NotEqual(ilkKod, yeniKod);
             t.Komut("yaz txtdogrulamakodu " + yeniKod);
             Assert.StartsWith("=== ekran: Login", t.Komut("dokun Doğrula"));
+            t.Kapat();
+
+            t = KayitFormu("deniz2", "05557654323");
+            t.Komut("dokun Kaydet");
+            t.Komut("bekle 120");
+            Assert.DoesNotContain("=== ekran: ", t.Komut("cevap Uygulamadan Çıkış"));
             t.Kapat();
         }
 
@@ -79,7 +93,10 @@ namespace SellaRa.Tests
             t.Komut("cevap Tamam");
             t.Komut("yaz txtKullaniciGirisBilgisi 05554445566");
             Assert.Contains("- [0] Ece Şahin | ece", t.Komut("dokun SMS Doğrulaması Gönder"));
-            foreach (var k in new[] { "dokun ece", "dokun btnKullaniciSec", "yaz txtsifre1 yeni456", "yaz txtsifre2 yeni456" })
+            foreach (var k in new[] { "dokun ece", "dokun btnKullaniciSec", "yaz txtsifre1 ece123", "yaz txtsifre2 ece123" })
+                t.Komut(k);
+            Assert.Contains("Uyarı:  | Giriş yaptığınız şifre, geçerli şifreniz ile aynı! [Tamam]", t.Komut("dokun Şifreyi Doğrula ve Kaydet"));
+            foreach (var k in new[] { "cevap Tamam", "yaz txtsifre1 yeni456", "yaz txtsifre2 yeni456", "dokun Şifreyi Doğrula ve Kaydet", "geri" })
                 t.Komut(k);
             Assert.StartsWith("=== ekran: HesapDogrulamak", t.Komut("dokun Şifreyi Doğrula ve Kaydet"));
             t.Komut("yaz txtdogrulamakodu " + sunucu.SonKod("5554445566"));
@@ -89,6 +106,14 @@ namespace SellaRa.Tests
             Assert.Contains("Uyarı:  | Şifreniz Değiştirildi! [Tamam]", ekran);
             Assert.Contains("Entry txtKullaniciAdiOgr: \"ece\"", ekran);
             Assert.Equal("yeni456", sunucu.Sql("select ogrenciparola from mobil_jaldeno_ogrenci where ogrencikullaniciadi='ece'"));
+        }
+
+        [Fact]
+        public void SmsOperatoruYanitiOkunur()
+        {
+            SendSingleSms Sms() => new SendSingleSms { Number = 5550000001, Content = "deneme", Title = "JALDENO" };
+            Assert.Null(new Messenger("127.0.0.1", "kobikom_kullanici", "kobikom_parola").SendSingleSms(Sms()).Err);
+            Assert.Equal(401, new Messenger("127.0.0.1", "kobikom_kullanici", "yanlis").SendSingleSms(Sms()).Err.Status);
         }
     }
 }

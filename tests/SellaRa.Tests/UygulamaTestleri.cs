@@ -22,6 +22,7 @@ namespace SellaRa.Tests
         [Fact]
         public void TestCozulurSonucuSunucuyaVeToplamlaraGider()
         {
+            sunucu.Sql("update mobil_jaldeno_ogrenci set kurumid=1, ogretmenid=3 where ogrencikullaniciadi='ali'");
             var once = Ogrenci("ali", "yapilantestadedi");
             var t = TestSec("ali", "ali123");
             Assert.Contains("- [0] TÜMÜ", t.SonEkran);
@@ -36,7 +37,7 @@ namespace SellaRa.Tests
             var sonuc = t.Komut("dokun CSecenek");
             Assert.Contains("Label lblDogruSayisiSonuc: 2", sonuc);
             Assert.Contains("Label lblBosSayisiSonuc: 1", sonuc);
-            Assert.EndsWith("|2|0|1", sunucu.Sql("select testno, dogrucevap, yanliscevap, boscevap from mobil_jaldeno_test_rapor order by id desc limit 1"));
+            Assert.Equal("1|3|501|2|0|1", sunucu.Sql("select kurumid, ogretmenid, testno, dogrucevap, yanliscevap, boscevap from mobil_jaldeno_test_rapor order by id desc limit 1"));
             Assert.Equal(int.Parse(once) + 1, int.Parse(Ogrenci("ali", "yapilantestadedi")));
 
             var menu = t.Komut("dokun Tamam");
@@ -80,6 +81,7 @@ namespace SellaRa.Tests
         public void BaglantisizBitenTestCihazdaKalirSonrakiAcilistaAktarilir()
         {
             string Sayi() => sunucu.Sql("select count(*) from mobil_jaldeno_test_rapor where ogrenciid=" + Ogrenci("can", "ogrenciid"));
+            sunucu.Sql("update mobil_jaldeno_ogrenci set kurumid=5, ogretmenid=9 where ogrencikullaniciadi='can'");
             var t = TestSec("can", "can123");
             t.Komut("dokun Ara");
             t.Komut("dokun Başla");
@@ -91,10 +93,30 @@ namespace SellaRa.Tests
             t.Kapat();
             Assert.Equal(once, Sayi());
 
+            // a start whose upload the server refuses keeps the result on the device
+            sunucu.Sql("rename table mobil_jaldeno_test_rapor to mobil_jaldeno_test_rapor_kapali");
+            try { t.Calistir(); }
+            finally { sunucu.Sql("rename table mobil_jaldeno_test_rapor_kapali to mobil_jaldeno_test_rapor"); }
+            Assert.Equal(once, Sayi());
+
             Assert.StartsWith("=== ekran: Anasayfa", t.Calistir().SonEkran);
             Assert.Equal(int.Parse(once) + 1, int.Parse(Sayi()));
+            Assert.Equal("5|9", sunucu.Sql("select kurumid, ogretmenid from mobil_jaldeno_test_rapor where ogrenciid=" + Ogrenci("can", "ogrenciid") + " order by id desc limit 1"));
             t.Calistir();
             Assert.Equal(int.Parse(once) + 1, int.Parse(Sayi()));
+        }
+
+        [Fact]
+        public void MedyaIndiriciIndirmeBitinceHaberVerir()
+        {
+            var indirici = new SellaRa.Droid.Download_Android();
+            bool? kaydedildi = null;
+            indirici.OnFileDownloaded += (s, e) => kaydedildi = e.FileSaved;
+            var klasor = Directory.CreateTempSubdirectory().FullName;
+            indirici.DownloadFile(sunucu.Adres + "/mobil/AnaokuluSoruGorsel/", "5011.jpg", klasor);
+            Assert.True(kaydedildi);
+            indirici.DownloadFile(sunucu.Adres + "/mobil/AnaokuluSoruGorsel/", "9999.jpg", klasor);
+            Assert.False(kaydedildi);
         }
 
         [Fact]

@@ -69,7 +69,7 @@ namespace SellaRa
         {
             if (ÇıkışListe)
             {
-                System.Diagnostics.Process.GetCurrentProcess().CloseMainWindow();
+                System.Diagnostics.Process.GetCurrentProcess().Kill();
             }
             Device.BeginInvokeOnMainThread(() =>
             {

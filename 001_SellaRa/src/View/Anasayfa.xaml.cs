@@ -80,7 +80,7 @@ namespace SellaRa
         {
             if (ÇıkışListe)
             {
-                Process.GetCurrentProcess().CloseMainWindow();
+                Process.GetCurrentProcess().Kill();
             }
             Device.BeginInvokeOnMainThread(() =>
             {

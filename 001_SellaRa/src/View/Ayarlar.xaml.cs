@@ -314,9 +314,12 @@ namespace SellaRa
                 CinsiyetSecim.IsEnabled = false;
                 SeviyeSecim.IsEnabled = false;
                 btnSifirla.IsEnabled = false;
-                lblIlce.Text = SecilenIlceAdı;
-                lblSehir.Text = SecilenSehirAdı;
-                lblOkul.Text = SecilenMusteriAdı;
+                if (SecilenSehirAdı != null && SecilenIlceAdı != null && SecilenMusteriAdı != null)
+                {
+                    lblIlce.Text = SecilenIlceAdı;
+                    lblSehir.Text = SecilenSehirAdı;
+                    lblOkul.Text = SecilenMusteriAdı;
+                }
                 
                 ((TabbedPage)this.Parent).CurrentPage = ((TabbedPage)this.Parent).Children[0];
             }
@@ -379,7 +382,7 @@ namespace SellaRa
                     var hesapdogrula = new HesapDogrulamak(telefonNo, "geridik", null, null);
                     hesapdogrula.KodOnayli += Silme;
                     Navigation.PushModalAsync(new NavigationPage(hesapdogrula));
-
+                    SifirlamaKilidi = false;
 
                     return false;
 
@@ -456,7 +459,7 @@ namespace SellaRa
 
             if (ÇıkışListe)
             {
-                System.Diagnostics.Process.GetCurrentProcess().CloseMainWindow();
+                System.Diagnostics.Process.GetCurrentProcess().Kill();
             }
 
             Device.BeginInvokeOnMainThread(() =>

@@ -484,6 +484,8 @@ namespace SellaRa
                             try
                             {
                                 Ogrenciid = System.Convert.ToInt32(ogrenciSorgusu[0]);
+                                Kurumid = System.Convert.ToInt32(ogrenciSorgusu[1]);
+                                Ogretmenid = System.Convert.ToInt32(ogrenciSorgusu[2]);
                                 KullanıcıAdı = ogrenciSorgusu[5];
                                 Eposta = ogrenciSorgusu[6];
                                 il = ogrenciSorgusu[8];
@@ -683,12 +685,19 @@ namespace SellaRa
             var mobilsorted = SQLiteManager._sqlconnection.Table<TestModel_>().OrderByDescending(t => t.TestTarihi).ToListAsync();
             if (mobilsorted.Result.Count > 0)
             {
+                bool hepsiAktarildi = true;
                 foreach (TestModel_ _testler in mobilsorted.Result)
                 {
-                    webservis.Destek88Mobil("insert into `mobil_jaldeno_test_rapor`(`kurumid`, `ogretmenid`, `ogrenciid`, `testno`, `testtarihi`, `testadi`, `testseviye`,  `testtekitoplamsoru`, `cevaplanansorusayisi`, `dogrucevap`, `yanliscevap`, `boscevap`, `cevaplarintoplamsuresi`, `ortalamacevapsuresi`, `kazanilanaltin`, `ekstraodul`, `aktarim`) VALUES ('" + Kurumid.ToString() + "','" + Ogretmenid.ToString() + "', '" + Ogrenciid.ToString() + "', '" + SqlKacis(_testler.TestNo) + "' ,'" + _testler.TestTarihi.ToString("yyyy-MM-dd HH:mm:ss") + "', '" + SqlKacis(_testler.TestAdi) + "', '" + SqlKacis(_testler.TestSeviye) + "','" + _testler.SoruSayisi.ToString() + "', '" + (_testler.DogruCevapSayisi + _testler.YanlisCevapSayisi).ToString() + "', '" + _testler.DogruCevapSayisi.ToString() + "', '" + _testler.YanlisCevapSayisi.ToString() + "', '" + _testler.BosCevapSayisi.ToString() + "', '" + _testler.ToplamCevapSuresi.ToString() + "', '" + _testler.OrtalamaCevapSuresi.ToString().Replace(",",".") + "', '" + _testler.Odul.ToString() + "', '0','1')");
+                    if (webservis.Destek88Mobil("insert into `mobil_jaldeno_test_rapor`(`kurumid`, `ogretmenid`, `ogrenciid`, `testno`, `testtarihi`, `testadi`, `testseviye`,  `testtekitoplamsoru`, `cevaplanansorusayisi`, `dogrucevap`, `yanliscevap`, `boscevap`, `cevaplarintoplamsuresi`, `ortalamacevapsuresi`, `kazanilanaltin`, `ekstraodul`, `aktarim`) VALUES ('" + Kurumid.ToString() + "','" + Ogretmenid.ToString() + "', '" + Ogrenciid.ToString() + "', '" + SqlKacis(_testler.TestNo) + "' ,'" + _testler.TestTarihi.ToString("yyyy-MM-dd HH:mm:ss") + "', '" + SqlKacis(_testler.TestAdi) + "', '" + SqlKacis(_testler.TestSeviye) + "','" + _testler.SoruSayisi.ToString() + "', '" + (_testler.DogruCevapSayisi + _testler.YanlisCevapSayisi).ToString() + "', '" + _testler.DogruCevapSayisi.ToString() + "', '" + _testler.YanlisCevapSayisi.ToString() + "', '" + _testler.BosCevapSayisi.ToString() + "', '" + _testler.ToplamCevapSuresi.ToString() + "', '" + _testler.OrtalamaCevapSuresi.ToString().Replace(",",".") + "', '" + _testler.Odul.ToString() + "', '0','1')") == "1")
+                        await SQLiteManager._sqlconnection.DeleteAsync(_testler);
+                    else
+                        hepsiAktarildi = false;
                 }
-                await YapilanUygulamalarVerisi.DeleteTestModel();
-                await YapilanUygulamalarVerisi.DeleteSoruModel();
+                if (hepsiAktarildi)
+                {
+                    await YapilanUygulamalarVerisi.DeleteTestModel();
+                    await YapilanUygulamalarVerisi.DeleteSoruModel();
+                }
             }
         }
 

@@ -3,6 +3,7 @@ using System.IO;
 using System.Net;
 using System.Text;
 using System.Text.Json;
+using System.Text.Json.Nodes;
 namespace DallaTor.Util
 {
     public class JsonServiceClient
@@ -93,7 +94,7 @@ namespace DallaTor.Util
                         data = reader.ReadToEnd();
                     }
                 }
-                var element = JsonSerializer.Deserialize<dynamic>(data);
+                dynamic element = JsonNode.Parse(data);
 
                 if (element.ContainsKey("data") && element["data"] != null)
                 {
@@ -103,7 +104,7 @@ namespace DallaTor.Util
                 }
                 else
                 {
-                    apiResponse.Err.Status = element["err"]["status"];
+                    apiResponse.Err.Status = (int)element["err"]["status"];
                     apiResponse.Err.Code = element["err"]["code"];
                     apiResponse.Err.Message = element["err"]["message"];
                 }               
@@ -121,7 +122,7 @@ namespace DallaTor.Util
                             data = reader.ReadToEnd();
                         }
                     }
-                    var element = JsonSerializer.Deserialize<dynamic>(data);
+                    dynamic element = JsonNode.Parse(data);
                     if (element["err"]["code"].GetType() == typeof(Int32))
                     {
                         apiResponse.Err.Code = element["err"]["code"];

@@ -161,7 +161,7 @@ namespace SellaRa.util
                 string mesaj = "JaldeNo Mobil'e Tekrar Hoşgeldiniz..\n\nJaldeNo Mobil'i " + purchase.TransactionDateUtc.AddHours(3).ToString("dd MMMM yyyy") + " tarihinden " + purchase.TransactionDateUtc.AddHours(3).AddYears(1).ToString("dd MMMM yyyy") + " tarihine kadar 1 yıl sınırsız kullanabilirsiniz.\n\nDestek Ekibi:\nÖrnekler Bilişim Hizmetleri\nTelefon: 0(000)000 00 00 & 0(000)000 00 01";
                 if (_App.varsayilan_sms_operator == "kobikom")
                 {
-                    SMS.Kobikom(_App.TelefonNo, mesaj, "JALDENO", "ornek_kullanici", "SMS_PASSWORD");
+                    SMS.Kobikom(_App.TelefonNo, mesaj, "JALDENO", _App.kobikomid, _App.kobikomsecret);
                 }
                 Yardim.aktivasyon.Text = "JaldeNo Mobil'i " + purchase.TransactionDateUtc.AddHours(3).ToString("dd MMMM yyyy") + " tarihinden " + purchase.TransactionDateUtc.AddHours(3).AddYears(1).ToString("dd MMMM yyyy") + " tarihine kadar 1 yıl sınırsız kullanabilirsiniz.";
 

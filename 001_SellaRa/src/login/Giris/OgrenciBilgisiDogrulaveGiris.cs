@@ -44,6 +44,8 @@ namespace SellaRa.login.Giris
                 try
                 {
                     _App.Ogrenciid = Convert.ToInt32(_App.ogrenciSorgusu[0]);
+                    _App.Kurumid = Convert.ToInt32(_App.ogrenciSorgusu[1]);
+                    _App.Ogretmenid = Convert.ToInt32(_App.ogrenciSorgusu[2]);
 
                     _App.KullanıcıAdı = _App.ogrenciSorgusu[5];
                     _App.Eposta = _App.ogrenciSorgusu[6];

@@ -73,6 +73,7 @@ namespace SellaRa.login.HesapDogrulama
         {
             if (!CrossConnectivity.Current.IsConnected)
             {
+                UpdateUiState(false);
                 await DisplayAlert("", "İnternet bağlantısı bulunamadı!", "Tamam");
                 return;
             }
@@ -174,7 +175,7 @@ namespace SellaRa.login.HesapDogrulama
                 bool result = await DisplayAlert("", "Kod Doğrulanmadı!", "Uygulamadan Çıkış", "Tekrar Kod Gönder");
                 if (result)
                 {
-                    System.Diagnostics.Process.GetCurrentProcess().CloseMainWindow();
+                    System.Diagnostics.Process.GetCurrentProcess().Kill();
                 }
                 else
                 {

@@ -76,7 +76,7 @@ namespace SellaRa.login.Kaydol
         {
             if (Çıkış == true)
             {
-                Process.GetCurrentProcess().CloseMainWindow();
+                Process.GetCurrentProcess().Kill();
             }
             Device.BeginInvokeOnMainThread(() =>
             {

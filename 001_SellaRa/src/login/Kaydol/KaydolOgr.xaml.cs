@@ -63,7 +63,7 @@ namespace SellaRa.login
         }
         static string SqlMetin(string deger)
         {
-            return deger?.Replace("'", "''");
+            return deger?.Replace("\\", "\\\\").Replace("'", "''");
         }
         //Button click işlemleri
         //Kaydet buton işlemi
@@ -296,13 +296,16 @@ namespace SellaRa.login
                 }
                 else if(CrossConnectivity.Current.IsConnected == false)
                 {
+                    UpdateUiState(false, "");
                     KaydetButonIzin = true;
                     await DisplayAlert("", "İnternet Bağlantısı Yok!", "Tamam");
                 }
             }
             catch(Exception ex)
             {
-
+                UpdateUiState(false, "");
+                KaydetButonIzin = true;
+                await DisplayAlert("", ex.Message, "Tamam");
             }
         }
         [Obsolete]
@@ -359,10 +362,10 @@ namespace SellaRa.login
                                                                                         _App.KayıtOgrenciSeviyesi + "', '" +
                                                                                         "Android" + "', '" +
                                                                                          _App.Idiom.ToString() + "', '" +
-                                                                                        _App.mobilMarka + "', '" +
-                                                                                        _App.mobilModel + "', '" +
-                                                                                        _App.osVersion + "', '" +
-                                                                                        _App.appVersion + "(" + _App.buildNumber + ")', '" +
+                                                                                        SqlMetin(_App.mobilMarka) + "', '" +
+                                                                                        SqlMetin(_App.mobilModel) + "', '" +
+                                                                                        SqlMetin(_App.osVersion) + "', '" +
+                                                                                        SqlMetin(_App.appVersion + "(" + _App.buildNumber + ")") + "', '" +
                                                                                         _App.KullanilabilirBosAlan.ToString() + "', '" +
                                                                                         _App.BedavaTestAdedi.ToString() + "', '" +
                                                                                         _App.SmsDogrulamaZamani + "')");
@@ -431,7 +434,7 @@ namespace SellaRa.login
             if (Cevap == true)
             {
 
-                Process.GetCurrentProcess().CloseMainWindow();
+                Process.GetCurrentProcess().Kill();
 
             }
             return true;

@@ -77,7 +77,7 @@ namespace SellaRa.login.Kaydol
         bool Çıkış = false;
         protected override bool OnBackButtonPressed()
         {
-            if (Çıkış) { Process.GetCurrentProcess().CloseMainWindow(); }
+            if (Çıkış) { Process.GetCurrentProcess().Kill(); }
             Device.BeginInvokeOnMainThread(() =>
             {
                 DependencyService.Get<IMessage>().KisaMesaj("Çıkışa tekrar bas");

@@ -152,7 +152,7 @@ namespace SellaRa.login.SifreniUnuttum
                         return;
                     }
 
-                    kullanicibilgileri = webservis.SyrivikMobil("select CONCAT(velitelefonno,'|',eposta,'|',ogrenciparola) from mobil_jaldeno_ogrenci where velitelefonno='" + SqlDegeri(GirilenTelefonNo) + "' LIMIT 1");
+                    kullanicibilgileri = webservis.SyrivikMobil("select CONCAT(velitelefonno,'|',eposta) from mobil_jaldeno_ogrenci where velitelefonno='" + SqlDegeri(GirilenTelefonNo) + "' LIMIT 1");
 
                     if (kullanicibilgileri.Contains("|"))
                     {
@@ -205,7 +205,7 @@ namespace SellaRa.login.SifreniUnuttum
         {
             if (Çıkış)
             {
-                Process.GetCurrentProcess().CloseMainWindow();
+                Process.GetCurrentProcess().Kill();
             }
             Device.BeginInvokeOnMainThread(() =>
             {
@@ -248,9 +248,15 @@ namespace SellaRa.login.SifreniUnuttum
             string _ogrenciSorgusu = "";
             try
             {
-                _ogrenciSorgusu = webservis.SyrivikMobil("select ogrenciid, kurumid, ogretmenid, telefonid, ogrencikodu, ogrencikullaniciadi, eposta, ogrenciparola, il, ilce, kurumadi, ogretmenadisoyadi, sinifi, ogrenciadisoyadi, cinsiyet, ogrenciseviye, cevapsuresi, veliadisoyadi, velitelefonno, testseviye, sonyapilantest, yapilantestadedi, onay, lisansdurumu, lisanslanmatarihi, reklam, toplamaltin, hatakontrolonay, hatakontroldurum from mobil_jaldeno_ogrenci where ( eposta='" + SqlDegeri(GirilenTelefonNo) + "' or velitelefonno='" + SqlDegeri(GirilenTelefonNo) + "') and ogrencikullaniciadi='" + SqlDegeri(SecilenKullaniciAdi) + "'");
+                _ogrenciSorgusu = webservis.SyrivikMobil("select ogrenciid, kurumid, ogretmenid, telefonid, ogrencikodu, ogrencikullaniciadi, eposta, IF(ogrenciparola='" + SqlDegeri(txtsifre1.Text) + "', ogrenciparola, ''), il, ilce, kurumadi, ogretmenadisoyadi, sinifi, ogrenciadisoyadi, cinsiyet, ogrenciseviye, cevapsuresi, veliadisoyadi, velitelefonno, testseviye, sonyapilantest, yapilantestadedi, onay, lisansdurumu, lisanslanmatarihi, reklam, toplamaltin, hatakontrolonay, hatakontroldurum from mobil_jaldeno_ogrenci where ( eposta='" + SqlDegeri(GirilenTelefonNo) + "' or velitelefonno='" + SqlDegeri(GirilenTelefonNo) + "') and ogrencikullaniciadi='" + SqlDegeri(SecilenKullaniciAdi) + "'");
             }
             catch (Exception) { }
+            if (!_ogrenciSorgusu.Contains("|"))
+            {
+                _ = DisplayAlert("", "Bilgilerinizi kontrol ediniz!", "Tamam");
+                Kilit = true;
+                return;
+            }
             _kullanicibilgileri = _ogrenciSorgusu.Split(new[] { '|' });
             kayitlieskisifre = _kullanicibilgileri[7];
             sifre1 = txtsifre1.Text;
@@ -289,6 +295,7 @@ namespace SellaRa.login.SifreniUnuttum
             login.HesapDogrulama.HesapDogrulamak hesapdogrula = new login.HesapDogrulama.HesapDogrulamak(SecilenTelefonNo, "", SecilenKullaniciAdi, sifre1);
             hesapdogrula.KodOnayli += new EventHandler(Kaydet);
             await Navigation.PushModalAsync(new NavigationPage(hesapdogrula));
+            Kilit = true;
         }
         [Obsolete]
         private async void Kaydet(object sender, EventArgs e)

@@ -41,13 +41,15 @@ namespace SellaRa.Droid
                     {
                         webClient.DownloadFileCompleted += Completed;
                         webClient.DownloadFile(new Uri(TamYolUrlDosyaAdı), folder + "/" + dosyaAdi);
+                        Completed(webClient, new System.ComponentModel.AsyncCompletedEventArgs(null, false, null));
 
                         tcs.SetResult(_result && File.Exists(folder + "/" + dosyaAdi));
                     }
                 }
-                catch
+                catch (Exception hata)
                 {
                     LogIslemleri.SistemLog(dosyaAdi + " indirirken hata oluştu!");
+                    Completed(this, new System.ComponentModel.AsyncCompletedEventArgs(hata, false, null));
                 }
             }
             else
@@ -58,13 +60,15 @@ namespace SellaRa.Droid
                     {
                         webClient.DownloadFileCompleted += Completed;
                         webClient.DownloadFile(new Uri(TamYolUrlDosyaAdı), folder + "/" + kaydedilecekdosyadi);
+                        Completed(webClient, new System.ComponentModel.AsyncCompletedEventArgs(null, false, null));
 
                         tcs.SetResult(_result && File.Exists(folder + "/" + dosyaAdi));
                     }
                 }
-                catch
+                catch (Exception hata)
                 {
                     LogIslemleri.SistemLog(kaydedilecekdosyadi + " indirirken hata oluştu!");
+                    Completed(this, new System.ComponentModel.AsyncCompletedEventArgs(hata, false, null));
                 }
             }
         }

@@ -18,7 +18,7 @@ namespace SellaRa.login.HesapDogrulama
             {
 
             }
-            String[] mevcutkodlar = webservis.Destek88Mobil("select kod from mobil_jaldeno_dogrulama").Split('\n');
+            String[] mevcutkodlar;
 
             String gKod = String.Empty;
             bool BeklemeDongusu = false;
@@ -39,6 +39,7 @@ namespace SellaRa.login.HesapDogrulama
                 {
                 }
                 #region aynı doğrulama kodunu beraber kullanmamak için doğrulama tablosunu kontrol ediyoruz //
+                mevcutkodlar = webservis.Destek88Mobil("select kod from mobil_jaldeno_dogrulama where kod='" + gKod + "'").Split('\n');
                 foreach (String dogrulamakodu in mevcutkodlar)
                 {
                     if (dogrulamakodu==gKod)

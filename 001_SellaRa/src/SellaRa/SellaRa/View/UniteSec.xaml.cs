@@ -258,7 +258,7 @@ namespace JaldeNo
 
                 var UygulananTestler = "";
 
-                if (sorted[0]!= "")
+                if (sorted != null && sorted[0] != "" && sorted[0] != "InternetYok")
                 {
                     if (sorted != null)
                     {

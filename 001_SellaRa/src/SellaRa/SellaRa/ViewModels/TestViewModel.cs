@@ -53,7 +53,7 @@ namespace SellaRa.ViewModels
                         DogruCevapSayisi = Convert.ToInt32(s[10]),
                         YanlisCevapSayisi = Convert.ToInt32(s[11]),
                         BosCevapSayisi = Convert.ToInt32(s[12]),
-                        Odul = Convert.ToInt32(s[16]) + Convert.ToInt32(s[16]),
+                        Odul = Convert.ToInt32(s[15]) + Convert.ToInt32(s[16]),
                         OrtalamaCevapSuresi = s[14].Replace(".", ","),
                         ToplamCevapSuresi = s[13].Replace(".", ","),
                         SoruSayisi = Convert.ToInt32(s[8])

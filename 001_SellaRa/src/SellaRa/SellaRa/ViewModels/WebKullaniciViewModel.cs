@@ -25,9 +25,9 @@ namespace SellaRa.ViewModels
                 return;
             }
             string aranan = SqlKacis.Metin(epostaYadaTelefonNo);
-            string[] Sonuc = webservis.Destek88Mobil("select * from mobil_jaldeno_ogrenci where eposta='" + aranan + "' or velitelefonno='" + aranan + "'").Split('\n');
+            string[] Sonuc = webservis.Destek88Mobil("select ogrenciid, kurumid, ogretmenid, telefonid, ogrencikodu, ogrencikullaniciadi, eposta, '', il, ilce, kurumadi, ogretmenadisoyadi, sinifi, ogrenciadisoyadi, cinsiyet, ogrenciseviye, cevapsuresi, veliadisoyadi, velitelefonno from mobil_jaldeno_ogrenci where eposta='" + aranan + "' or velitelefonno='" + aranan + "'").Split('\n');
             Kullanici = new ObservableCollection<KullaniciModel_>();
-            foreach (string Satir in Sonuc)
+            foreach (string Satir in Sonuc.Where(satir => satir.Contains("|")))
             {
                 string[] s = Satir.Split('|');
                 Kullanici.Add(new KullaniciModel_()

@@ -252,7 +252,7 @@ namespace SellaRa.login.Giris
 
             if (Çıkış == true)
             {
-                System.Diagnostics.Process.GetCurrentProcess().CloseMainWindow();
+                System.Diagnostics.Process.GetCurrentProcess().Kill();
             }
             Device.BeginInvokeOnMainThread(() =>
             {
