@@ -167,7 +167,7 @@ namespace JaldeNo
         {
             try
             {
-                var TestlerKsadi = new List<string>();
+                var BulunanTestler = new List<string>();
                 string _TestSeviye = util.Seviye.TumSeviye();
                 if (UygulananTestler != "sorunluTestler")
                 {
@@ -209,28 +209,28 @@ namespace JaldeNo
                         }
                         Testler = _App.testlerdt.Select(secilenTestler);
                     }
-                    TestlerKsadi.Clear();
+                    BulunanTestler.Clear();
                     foreach (DataRow tk in Testler)
                     {
-                        TestlerKsadi.Add(tk[0] + "|" + tk[1]+"|"+tk[2]);
+                        BulunanTestler.Add(tk[0] + "|" + tk[1]+"|"+tk[2]);
                     }
                 }
                 else
                 {
-                    TestlerKsadi.AddRange(util.webservis.SyrivikMobil("select tt.TESTNO, tt.TESTADI, COUNT(*) from TableTest tt INNER JOIN TableTestSoru tts ON tts.TESTNO=tt.TESTNO where tt.Onay='yok' and tt.SEVIYE='" + _TestSeviye.TrimEnd('\n') + "' AND tt.DERS IN (" + _uniteler + ") GROUP by tt.TESTNO order by tt.TESTNO ASC").Split('\n'));
+                    BulunanTestler.AddRange(util.webservis.SyrivikMobil("select tt.TESTNO, tt.TESTADI, COUNT(*) from TableTest tt INNER JOIN TableTestSoru tts ON tts.TESTNO=tt.TESTNO where tt.Onay='yok' and tt.SEVIYE='" + _TestSeviye.TrimEnd('\n') + "' AND tt.DERS IN (" + _uniteler + ") GROUP by tt.TESTNO order by tt.TESTNO ASC").Split('\n'));
                 }
                 Testler = new ObservableCollection<TestModel_>();
-                if (TestlerKsadi[0] != "")
+                if (BulunanTestler[0] != "")
                 {
                     Testler.Clear();
-                    foreach (string test in TestlerKsadi)
+                    foreach (string test in BulunanTestler)
                     {
                         testsatirlari = test.Split('|');
                         if (testsatirlari[0] != "")
                             try { Testler.Add(new TestModel_ { TestAdi = testsatirlari[1], TestNo = testsatirlari[0], SoruSayisi = Convert.ToInt32(testsatirlari[2]) }); }
                             catch { continue; }
                     }
-                    btnRasgeleSoru.Text = "Aşağıda " + TestlerKsadi.Count + " adet oyundan birini seçebilir yada buradan şansını deneyebilirsin.";
+                    btnRasgeleSoru.Text = "Aşağıda " + BulunanTestler.Count + " adet oyundan birini seçebilir yada buradan şansını deneyebilirsin.";
                     TestSecView.ItemsSource = Testler; TestSecView.SelectedItem = Testler[0];
                 }
                 else
@@ -407,8 +407,7 @@ namespace JaldeNo
                     {
                         for (int i = 0; i < UygulanacakSorular.Count; ++i)
                         {
-                                string yamale = UygulanacakSorular[i];
-                                veriler = yamale.ToString().Split('|');
+                                veriler = UygulanacakSorular[i].Split('|');
                                 if (!File.Exists(_App.SoruResim + "/" + veriler[6] + ".jpg"))
                                 {
                                     if (!CrossConnectivity.Current.IsConnected)

@@ -30,7 +30,7 @@ namespace SellaRa
             set;
         }
 
-        bool ÇıkışListe = false;
+        bool Çıkış = false;
         [Obsolete]
         public Anasayfa()
         {
@@ -78,17 +78,17 @@ namespace SellaRa
         }
         protected override bool OnBackButtonPressed()
         {
-            if (ÇıkışListe)
+            if (Çıkış)
             {
                 Process.GetCurrentProcess().Kill();
             }
             Device.BeginInvokeOnMainThread(() =>
             {
                 DependencyService.Get<IMessage>().KisaMesaj("Çıkışa tekrar bas");
-                ÇıkışListe = true;
+                Çıkış = true;
                 Device.StartTimer(TimeSpan.FromMilliseconds(1000), () =>
                 {
-                    ÇıkışListe = false;
+                    Çıkış = false;
 
                     return false; // True = Repeat again, False = Stop the timer
                 });

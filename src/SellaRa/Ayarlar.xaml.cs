@@ -36,7 +36,7 @@ namespace SellaRa
 
         int TestSatırAdedi = 0;
         int SoruSatırAdedi = 0;
-        bool ÇıkışListe = false;
+        bool Çıkış = false;
         [Obsolete]
         public Ayarlar()
         {
@@ -326,9 +326,9 @@ namespace SellaRa
         }
         void OnSelectedSehirIndexChanged(object sender, EventArgs e)
         {
-            var picker = (SehirModel)SehirPicker.SelectedItem;
-            SecilenSehirId = picker.ilceilid;
-            SecilenSehirAdı = picker.ilceiladi;
+            var secilenSehir = (SehirModel)SehirPicker.SelectedItem;
+            SecilenSehirId = secilenSehir.ilceilid;
+            SecilenSehirAdı = secilenSehir.ilceiladi;
             IlceViewModel ilcelistele = new IlceViewModel(SecilenSehirId);
             IlcePicker.BindingContext = ilcelistele;
         }
@@ -434,30 +434,30 @@ namespace SellaRa
         }
         void OnSelectedIlceIndexChanged(object sender, EventArgs e)
         {
-            var picker = (IlceModel)IlcePicker.SelectedItem;
-            if (picker != null)
+            var secilenIlce = (IlceModel)IlcePicker.SelectedItem;
+            if (secilenIlce != null)
             {
-                SecilenIlceId = picker.IlceId;
-                SecilenIlceAdı = picker.Ilceadi;
-                OkulViewModel OkulAdı = new OkulViewModel(SecilenIlceId);
+                SecilenIlceId = secilenIlce.IlceId;
+                SecilenIlceAdı = secilenIlce.Ilceadi;
+                OkulViewModel okullistele = new OkulViewModel(SecilenIlceId);
 
-                OkulPicker.BindingContext = OkulAdı;
+                OkulPicker.BindingContext = okullistele;
             }
 
         }
         void OnSelectedOkulIndexChanged(object sender, EventArgs e)
         {
-            var picker = (OkulModel)OkulPicker.SelectedItem;
-            if (picker != null)
+            var secilenOkul = (OkulModel)OkulPicker.SelectedItem;
+            if (secilenOkul != null)
             {
-                SecilenMusteriAdı = picker.MusteriAdi;
+                SecilenMusteriAdı = secilenOkul.MusteriAdi;
 
             }
         }
         protected override bool OnBackButtonPressed()
         {
 
-            if (ÇıkışListe)
+            if (Çıkış)
             {
                 System.Diagnostics.Process.GetCurrentProcess().Kill();
             }
@@ -465,10 +465,10 @@ namespace SellaRa
             Device.BeginInvokeOnMainThread(() =>
             {
                 DependencyService.Get<Mesaj.IMessage>().KisaMesaj("Çıkışa tekrar bas");
-                ÇıkışListe = true;
+                Çıkış = true;
                 Device.StartTimer(new TimeSpan(0, 0, 0, 0, 1000), () =>
                 {
-                    ÇıkışListe = false;
+                    Çıkış = false;
                     return true; // True = Repeat again, False = Stop the timer
                 });
             });

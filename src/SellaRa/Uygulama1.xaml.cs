@@ -279,7 +279,7 @@ namespace SellaRa
                         SoruCevaplamaKilidi = true; // İkinci soruda soru cevaplanabilsin diye eklenildi.
                         Durum = "Soru";
                         durumBittiSuresi = 4;
-                        YeniSoruAsync("otomatik");
+                        YeniSoru("otomatik");
                     }
                     durumBittiSuresi--;
                 }
@@ -307,7 +307,7 @@ namespace SellaRa
                     {
                         _App.BosCevapSayisi++;
 
-                        YeniSoruAsync("elle");
+                        YeniSoru("elle");
                     }
                 }
                 return timerCalissin;//Timer bitsin mi? Eğer true ise döngüye sokar sonu false ise durur
@@ -373,7 +373,7 @@ namespace SellaRa
         #endregion
 
         #region Uygulama soruları tükendiğinde puan hesaplayıp gönderiyor *
-        private void YeniSoruAsync(string İlerlemeDurumu)//Bir sonraki sorunun, resmin ve şıkların bilgilerini gösteriyor.
+        private void YeniSoru(string İlerlemeDurumu)//Bir sonraki sorunun, resmin ve şıkların bilgilerini gösteriyor.
         {
             SoruIlerlemeDurumu = İlerlemeDurumu;
 
@@ -432,7 +432,7 @@ namespace SellaRa
             {
                 _App.BosCevapSayisi++;
 
-                YeniSoruAsync("elle");
+                YeniSoru("elle");
             }
             
             if (GorunenData == ToplamData && Durum == "Cevap")//Son soruya ulaşmak

@@ -11,7 +11,7 @@ namespace SellaRa
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Yardim : ContentPage
     {
-        private bool ÇıkışListe = false;
+        private bool Çıkış = false;
         public static Button aktivasyon;
         public static AdBanner banner_;
         [Obsolete]
@@ -67,17 +67,17 @@ namespace SellaRa
         }
         protected override bool OnBackButtonPressed()
         {
-            if (ÇıkışListe)
+            if (Çıkış)
             {
                 System.Diagnostics.Process.GetCurrentProcess().Kill();
             }
             Device.BeginInvokeOnMainThread(() =>
             {
                 DependencyService.Get<IMessage>().KisaMesaj("Çıkışa tekrar bas");
-                ÇıkışListe = true;
+                Çıkış = true;
                 Device.StartTimer(TimeSpan.FromMilliseconds(1000), () =>
                 {
-                    ÇıkışListe = false;
+                    Çıkış = false;
                     return false;
                 });
             });

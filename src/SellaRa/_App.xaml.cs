@@ -104,25 +104,8 @@ namespace SellaRa
 
         public static float ScreenDensity { get; set; }
 
-        public static decimal VerilenCevapSuresi
-        {
-            get => kk;
-            set => kk = value;
-        }
-
-
-        public static decimal VerilenCevaplarinToplamSuresi
-        {
-            get => kl;
-            set => kl = value;
-        }
-
-        
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private static decimal kk = 0m;
-
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private static decimal kl = 0m;
+        public static decimal VerilenCevapSuresi { get; set; } = 0m;
+        public static decimal VerilenCevaplarinToplamSuresi { get; set; } = 0m;
 
         public static string UygulananTestAdi { get; set; }
         public static string OrtalamaCevapSuresi { get; set; } = "0";

@@ -20,12 +20,12 @@ namespace SellaRa.Droid.Renderer
 
             if (Control != null)
             {
-                var rv = new GradientDrawable();
+                var shape = new GradientDrawable();
                 
-                rv.SetCornerRadius(5f);
-                rv.SetStroke(2, Color.Gray);
-                rv.SetColor(Android.Graphics.Color.Transparent);
-                Control.SetBackground(rv);
+                shape.SetCornerRadius(5f);
+                shape.SetStroke(2, Color.Gray);
+                shape.SetColor(Android.Graphics.Color.Transparent);
+                Control.SetBackground(shape);
                 Control.SetPadding(30, 0, 0, 0);
               
             }

@@ -262,14 +262,14 @@ namespace SellaRa.login
                         DateTime bugunTarihi = DateTime.Now;
 
                         KaydetButonIzin = false;
-                        String sans = KodUret.dogrulama(_App.KayıtTelefonNo); //üretilen hash kodu
+                        String UretilenKod = KodUret.dogrulama(_App.KayıtTelefonNo); //üretilen hash kodu
 
                         String tarihbasit1 = bugunTarihi.ToString("yyyy-MM-dd HH:mm");
                         _App.SmsDogrulamaZamani = bugunTarihi.ToString("yyyy-MM-dd HH:mm");
                         webservis.Destek88Mobil("insert into mobil_jaldeno_dogrulama(zaman," + "telefon," + "kod," + "aciklama)" + " values('" +
-                                                    tarihbasit1 + "','" + _App.KayıtTelefonNo + "','" + sans + "'," +
+                                                    tarihbasit1 + "','" + _App.KayıtTelefonNo + "','" + UretilenKod + "'," +
                                                     "'Öğrenci Kayıt')");
-                        String SmsMesajı = sans + " Tek kullanımlık kodunuzu kimseyle paylaşmayınız!";
+                        String SmsMesajı = UretilenKod + " Tek kullanımlık kodunuzu kimseyle paylaşmayınız!";
                         if (_App.varsayilan_sms_operator == "kobikom")
                         {
                             SMS.Kobikom(_App.KayıtTelefonNo, SmsMesajı, "JALDENO", _App.kobikomid, _App.kobikomsecret);
@@ -280,10 +280,10 @@ namespace SellaRa.login
 
                         }
                         UpdateUiState(false, "");
-                        HesapDogrulamak hd = new HesapDogrulamak(telefonno: _App.KayıtTelefonNo, yonleneceksayfa: "login", _App.KayıtKullaniciAdi, _App.KayıtSifre);
+                        HesapDogrulamak hesapdogrula = new HesapDogrulamak(telefonno: _App.KayıtTelefonNo, yonleneceksayfa: "login", _App.KayıtKullaniciAdi, _App.KayıtSifre);
 
-                        hd.KodOnayli += Kaydet;
-                        await Navigation.PushModalAsync(new NavigationPage(hd));
+                        hesapdogrula.KodOnayli += Kaydet;
+                        await Navigation.PushModalAsync(new NavigationPage(hesapdogrula));
 
                         KaydetButonIzin = true;
                     }
@@ -452,8 +452,8 @@ namespace SellaRa.login
             SecilenSehirId = secilenSehir.ilceilid;//Plaka olarak geçiyor da de yani
             SecilenSehirAdı = secilenSehir.ilceiladi;
 
-            var sehirViewModel = new IlceViewModel(SecilenSehirId);
-            IlcePicker.BindingContext = sehirViewModel;
+            var ilceViewModel = new IlceViewModel(SecilenSehirId);
+            IlcePicker.BindingContext = ilceViewModel;
         }
 
         void OnSelectedIlceIndexChanged(object sender, EventArgs e)

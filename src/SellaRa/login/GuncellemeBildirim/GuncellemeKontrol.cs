@@ -6,19 +6,19 @@ namespace SellaRa.login.GuncellemeBildirim
 {
     class GuncellemeKontrol
     {
-        public static bool GuncellemeKontrolAsync()
+        public static bool GuncellemeVarMi()
         {
 
             try
             {
-                int gc = 0;
-                int st = 0;
+                int uygulamaVersiyon = 0;
+                int storeVersiyon = 0;
 
-                int.TryParse(_App.PlayStoreVersiyon.Replace(".", ""), out st);
-                int.TryParse(_App.appVersion.Replace(".", ""), out gc);
+                int.TryParse(_App.PlayStoreVersiyon.Replace(".", ""), out storeVersiyon);
+                int.TryParse(_App.appVersion.Replace(".", ""), out uygulamaVersiyon);
 
 
-                if (st>gc)
+                if (storeVersiyon>uygulamaVersiyon)
                 {
                     return true;
                 }

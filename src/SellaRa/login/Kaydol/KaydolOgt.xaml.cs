@@ -13,9 +13,9 @@ namespace SellaRa.login.Kaydol
         List<OgrenciModel> OgrenciBilgisi = new List<OgrenciModel>();
 
         //Listeyi Doldur
-        public void ListeDoldur(List<OgrenciModel> OgretmenBilgisi)
+        public void ListeDoldur(List<OgrenciModel> OgrenciBilgisi)
         {
-            OgretmenBilgisi.Add(new OgrenciModel { OgrenciAdSoyad = "Deniz Örnek", OgrenciKodu = "1234567890" });
+            OgrenciBilgisi.Add(new OgrenciModel { OgrenciAdSoyad = "Deniz Örnek", OgrenciKodu = "1234567890" });
         }
 
         public class OgrenciModel
