@@ -47,16 +47,16 @@ namespace JaldeNo
             _secilenUniteler = secilenUniteler;
             this.uygulanmayanTest = uygulanmayanTest;
             this.uygulananTestler = uygulananTestler;
-            styledActivityIndicator.HeightRequest = (double)(_App.ScreenHeight / 10);
-            styledActivityIndicator.WidthRequest = (double)(_App.ScreenWidth / 10);
+            styledActivityIndicator.HeightRequest = _App.ScreenHeight / 10;
+            styledActivityIndicator.WidthRequest = _App.ScreenWidth / 10;
             FrameFiltre.HeightRequest = 50;
             btnTestBasla.TextColor = Color.White;
-            btnTestBasla.HeightRequest = (double)(_App.ScreenHeight / 80);
-            btnTestBasla.WidthRequest = (double)(_App.ScreenWidth / 7);
+            btnTestBasla.HeightRequest = _App.ScreenHeight / 80;
+            btnTestBasla.WidthRequest = _App.ScreenWidth / 7;
             btnGeri1.TextColor = Color.White;
-            btnGeri1.HeightRequest = (double)(_App.ScreenHeight / 80);
-            btnGeri1.WidthRequest = (double)(_App.ScreenWidth / 7);
-            EntryAra.WidthRequest = (double)(_App.ScreenWidth / 2);
+            btnGeri1.HeightRequest = _App.ScreenHeight / 80;
+            btnGeri1.WidthRequest = _App.ScreenWidth / 7;
+            EntryAra.WidthRequest = _App.ScreenWidth / 2;
             try
             {
                 _App.TestBilgileri = _App.YapilanUygulamalarVerisi.OgrenciTumTestler(_App.KullanıcıAdı);

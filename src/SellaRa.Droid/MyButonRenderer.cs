@@ -42,7 +42,7 @@ namespace SellaRa.Droid
             _gradientBackground = new GradientDrawable();
             _gradientBackground.SetShape(ShapeType.Rectangle);
             _gradientBackground.SetColor(view.CustomBackgroundColor.ToAndroid());
-            _gradientBackground.SetStroke((int)view.CustomBorderWidth, view.CustomBorderColor.ToAndroid());
+            _gradientBackground.SetStroke(view.CustomBorderWidth, view.CustomBorderColor.ToAndroid());
             _gradientBackground.SetCornerRadius(DpToPixels(this.Context, Convert.ToSingle(view.CustomBorderRadius)));
             Control.SetBackground(_gradientBackground);
         }

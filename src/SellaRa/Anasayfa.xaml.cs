@@ -59,7 +59,7 @@ namespace SellaRa
             }
             catch (Exception Hata)
             {
-                LogIslemleri.SistemLog("Hata oluştu!" + Hata.Message.ToString());
+                LogIslemleri.SistemLog("Hata oluştu!" + Hata.Message);
             }
         }
         private async void Test1(object sender, EventArgs e)

@@ -405,7 +405,7 @@ namespace SellaRa
 
                 LogIslemleri.SistemLog("Yapılan uygulama adedi: " + TestSatırAdedi.ToString());
                 LogIslemleri.SistemLog("Cevaplanan soru adedi: " + SoruSatırAdedi.ToString());
-                Boolean dosyaSilmeIslemi = MedyaSil();
+                MedyaSil();
             }
             catch { }
             SifirlamaKilidi = false;
@@ -472,7 +472,7 @@ namespace SellaRa
                     return true; // True = Repeat again, False = Stop the timer
                 });
             });
-            return true; ;
+            return true;
         }
 
     }

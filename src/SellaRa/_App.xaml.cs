@@ -260,8 +260,8 @@ namespace SellaRa
                 string _JaldenoIslem = "";
 
 
-                KullanilabilirBosAlan = (long)Android.OS.Environment.DataDirectory.UsableSpace;
-                ToplamBosAlan = (long)Android.OS.Environment.DataDirectory.TotalSpace;
+                KullanilabilirBosAlan = Android.OS.Environment.DataDirectory.UsableSpace;
+                ToplamBosAlan = Android.OS.Environment.DataDirectory.TotalSpace;
 
                 try
                 {
@@ -276,9 +276,9 @@ namespace SellaRa
                 try
                 {
                     string finalPath = System.IO.Path.Combine(new string[] { Xamarin.Essentials.FileSystem.AppDataDirectory });
-                    SoruResim = System.IO.Path.Combine(finalPath.ToString(), "SoruResim");
-                    SoruSes = System.IO.Path.Combine(finalPath.ToString(), "SoruSes");
-                    LogKlasor = System.IO.Path.Combine(finalPath.ToString(), "log");
+                    SoruResim = System.IO.Path.Combine(finalPath, "SoruResim");
+                    SoruSes = System.IO.Path.Combine(finalPath, "SoruSes");
+                    LogKlasor = System.IO.Path.Combine(finalPath, "log");
                 }
                 catch
                 {
@@ -495,7 +495,7 @@ namespace SellaRa
                             {
                                 BedavaTestAdedi = System.Convert.ToInt32(JaldenoIslem[13]);
                                 PromosyonSistemi = JaldenoIslem[14];
-                                RaporlamaIzin = JaldenoIslem[6].ToString();
+                                RaporlamaIzin = JaldenoIslem[6];
                                 SoruYILIGenel = JaldenoIslem[3];
                             }
                             catch
@@ -657,7 +657,7 @@ namespace SellaRa
                 }
                 else
                     // herhangi hata olunca ve sunucu bulunamayınca Android açılışı iptal ediliyordu
-                    await Navigation.PushModalAsync(new NavigationPage(new Hata("Genel hata meydana geldi!", ex.Message.ToString(), true)));
+                    await Navigation.PushModalAsync(new NavigationPage(new Hata("Genel hata meydana geldi!", ex.Message, true)));
             }
 
         }

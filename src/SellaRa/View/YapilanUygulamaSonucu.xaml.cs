@@ -48,16 +48,13 @@ namespace SellaRa.View
                     try {
                         _App._ToplamCevaplamaSuresi += Decimal.Parse(ToplamCevaplamaSuresi.Replace(".", ","));
                         _Toplam_Cevaplamasure = Decimal.Parse(_App.AnaVTGelenToplamCevaplamaSuresi.Replace(".", ",")) + _App._ToplamCevaplamaSuresi;
-                        var ara_toplam = (_Toplam_Cevaplamasure / (AnaVtdekiToplamDogru + AnaVtdekiToplamYanlis + AnaVtdekiToplamBos));
-                        Ortalama_Cevaplama_Suresi = ara_toplam;
+                        Ortalama_Cevaplama_Suresi = _Toplam_Cevaplamasure / (AnaVtdekiToplamDogru + AnaVtdekiToplamYanlis + AnaVtdekiToplamBos);
                 }
                     catch
                     {}
-                    int KazanilanAltin_ = KazanilanAltin;
+                    Anasayfa.imgAkce_.Text = KazanilanAltin.ToString();
 
-                    Anasayfa.imgAkce_.Text = KazanilanAltin_.ToString();
-
-                    Destek88Mobil($"update mobil_jaldeno_ogrenci set yapilantestadedi='{_App.YapilanTestAdedi.ToString()}', dogrucevap='{AnaVtdekiToplamDogru.ToString()}', yanliscevap='{AnaVtdekiToplamYanlis.ToString()}', boscevap='{AnaVtdekiToplamBos.ToString()}', toplamcevapsuresi='{_Toplam_Cevaplamasure.ToString().Replace(",", ".")}', ortalamacevapsuresi='{Ortalama_Cevaplama_Suresi.ToString().Replace(",", ".")}', toplamaltin='{KazanilanAltin_.ToString()}', sonyapilantest='{TestAdı?.Replace("'", "''")}' where eposta='{_App.Eposta?.Replace("'", "''")}' and ogrencikullaniciadi='{_App.KullanıcıAdı?.Replace("'", "''")}'");
+                    Destek88Mobil($"update mobil_jaldeno_ogrenci set yapilantestadedi='{_App.YapilanTestAdedi.ToString()}', dogrucevap='{AnaVtdekiToplamDogru.ToString()}', yanliscevap='{AnaVtdekiToplamYanlis.ToString()}', boscevap='{AnaVtdekiToplamBos.ToString()}', toplamcevapsuresi='{_Toplam_Cevaplamasure.ToString().Replace(",", ".")}', ortalamacevapsuresi='{Ortalama_Cevaplama_Suresi.ToString().Replace(",", ".")}', toplamaltin='{KazanilanAltin.ToString()}', sonyapilantest='{TestAdı?.Replace("'", "''")}' where eposta='{_App.Eposta?.Replace("'", "''")}' and ogrencikullaniciadi='{_App.KullanıcıAdı?.Replace("'", "''")}'");
 
 
                 }

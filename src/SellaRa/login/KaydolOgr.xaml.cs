@@ -389,7 +389,7 @@ namespace SellaRa.login
             }
             catch (Exception ex)
             {
-                Task.WhenAny(DisplayAlert("", ex.Message.ToString(), "Tamam"));
+                Task.WhenAny(DisplayAlert("", ex.Message, "Tamam"));
             }
 
         }

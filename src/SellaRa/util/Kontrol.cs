@@ -18,7 +18,7 @@ namespace SellaRa.util
             this.telefonno = telefonno;
             if (!string.IsNullOrWhiteSpace(telefonno))
             {
-                string Sonuc = webservis.Destek88Mobil("select TelefonNo from KarekodMobilTelefonlar where TelefonNo = '" + SqlKacis.Metin(telefonno) + "'").ToString();
+                string Sonuc = webservis.Destek88Mobil("select TelefonNo from KarekodMobilTelefonlar where TelefonNo = '" + SqlKacis.Metin(telefonno) + "'");
                 if (Sonuc != "")
                 {
                     onay = false;

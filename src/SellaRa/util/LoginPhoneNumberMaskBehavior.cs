@@ -111,7 +111,7 @@ namespace SellaRa.util
                     if (currentNumber.Length == 15)
                     {
                         currentNumber.Remove(14);
-                        ((Entry)sender).Text = ((Entry)sender).Text.ToString().Remove(14);
+                        ((Entry)sender).Text = ((Entry)sender).Text.Remove(14);
                         return;
                     }
                 }

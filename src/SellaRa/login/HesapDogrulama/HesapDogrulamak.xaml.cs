@@ -33,7 +33,7 @@ namespace SellaRa.login.HesapDogrulama
             NavigationPage.SetHasNavigationBar(this, false);
             _dogrula = this.FindByName<Button>("Dogrula");
             UpdateUiState(false);
-            DogrulamaMesaj.Text = "İşlemin tamamlanması için " + telefonno.Substring(0, 5) + "..." + telefonno.Substring(8, 2) + " nolu telefona SMS ile gönderilen doğrulama kodunu giriniz!".ToString();
+            DogrulamaMesaj.Text = "İşlemin tamamlanması için " + telefonno.Substring(0, 5) + "..." + telefonno.Substring(8, 2) + " nolu telefona SMS ile gönderilen doğrulama kodunu giriniz!";
             this.telefonno = telefonno;
             this.yonleneceksayfa = yonleneceksayfa;
             frtTimer3.Start();
