@@ -146,7 +146,7 @@ namespace JaldeNo
             var Filtrelenmis = Testler.ToList();
             try
             {
-                var _testAdi = testAdı.ToLower();
+                var _testAdi = testAdı?.ToLower();
                 if (!string.IsNullOrEmpty(_testAdi)
                     && testAdı.Length > 2)
                     Filtrelenmis = Testler
@@ -220,7 +220,7 @@ namespace JaldeNo
                     BulunanTestler.AddRange(util.webservis.SyrivikMobil("select tt.TESTNO, tt.TESTADI, COUNT(*) from TableTest tt INNER JOIN TableTestSoru tts ON tts.TESTNO=tt.TESTNO where tt.Onay='yok' and tt.SEVIYE='" + _TestSeviye.TrimEnd('\n') + "' AND tt.DERS IN (" + _uniteler + ") GROUP by tt.TESTNO order by tt.TESTNO ASC").Split('\n'));
                 }
                 Testler = new ObservableCollection<TestModel_>();
-                if (BulunanTestler[0] != "")
+                if (BulunanTestler.Count > 0 && BulunanTestler[0] != "")
                 {
                     Testler.Clear();
                     foreach (string test in BulunanTestler)
@@ -387,7 +387,11 @@ namespace JaldeNo
                 }
 
             }
-            catch { }
+            catch
+            {
+                _App.TestBaslamaKorumasi = true;
+                btnTestBasla.IsEnabled = true;
+            }
         }
         static string Medya => Environment.GetEnvironmentVariable("SELLARA_MEDYA") ?? "http://www.soru-medya.example/mobil/";
         public IDownloader downloader { get; set; }
@@ -395,6 +399,7 @@ namespace JaldeNo
         {
             downloader = DependencyService.Get<IDownloader>();
             downloader.OnFileDownloaded += OnFileDownloaded;
+            kilit = true;
             string[] veriler = null;
             try
             {
@@ -430,6 +435,10 @@ namespace JaldeNo
             catch
             {
                 return false;
+            }
+            finally
+            {
+                downloader.OnFileDownloaded -= OnFileDownloaded;
             }
         }
         private void ResimSesDownload(string url, string yol, string dosyaadi, string KaydedilecekDosyaAdi = "")

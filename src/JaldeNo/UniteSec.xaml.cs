@@ -253,7 +253,7 @@ namespace JaldeNo
                 }
                 catch
                 {
-                    
+                    sorted = null;
                 }
 
                 var UygulananTestler = "";

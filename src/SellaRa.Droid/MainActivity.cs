@@ -100,6 +100,8 @@ namespace SellaRa.Droid
 
         private void LockRotation(Orientation orientation)
         {
+            MessagingCenter.Unsubscribe<Anasayfa>(this, "Yan");
+            MessagingCenter.Unsubscribe<string>(this, "Dik");
             MessagingCenter.Subscribe<Anasayfa>(this, "Yan", (sender) =>
             {
                 RequestedOrientation = ScreenOrientation.Landscape;

@@ -469,7 +469,7 @@ namespace SellaRa
                 Device.StartTimer(new TimeSpan(0, 0, 0, 0, 1000), () =>
                 {
                     Çıkış = false;
-                    return true; // True = Repeat again, False = Stop the timer
+                    return false; // True = Repeat again, False = Stop the timer
                 });
             });
             return true;

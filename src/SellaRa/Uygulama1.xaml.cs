@@ -281,7 +281,8 @@ namespace SellaRa
                         durumBittiSuresi = 4;
                         YeniSoru("otomatik");
                     }
-                    durumBittiSuresi--;
+                    else
+                        durumBittiSuresi--;
                 }
                 //Test sayaç
                 if (_App.AnlikSüre > 0 && Durum != "Bitti")
@@ -384,7 +385,7 @@ namespace SellaRa
                 _Sorular = UygulanacakSorular[resimData].Split('|');
 
                 System.IO.FileInfo dosyaBilgisi = new System.IO.FileInfo(_App.SoruResim + "/" + _Sorular[6] + ".jpg");
-                System.IO.FileInfo dosyaBilgisiMp3 = new System.IO.FileInfo(_App.SoruResim + "/" + _Sorular[6] + ".mp3");
+                System.IO.FileInfo dosyaBilgisiMp3 = new System.IO.FileInfo(_App.SoruSes + "/" + _Sorular[6] + ".mp3");
                 if (!dosyaBilgisi.Exists && !dosyaBilgisiMp3.Exists)
                 {
                     DisplayAlert("", "Dosyalarda hata meydana geldi!", "Tamam");
@@ -627,6 +628,10 @@ namespace SellaRa
             {
 
             }
+            finally
+            {
+                path.Close();
+            }
         }
 
         void Play(string path, bool AnlikSüreSıfırlama=true)
@@ -650,7 +655,12 @@ namespace SellaRa
             }
             catch
             {
-
+                player?.Release();
+                if (Durum != "Bitti")
+                {
+                    SoruSesiOkutmaKilidi = true;
+                    Durum = "Cevap";
+                }
             }
         }
 

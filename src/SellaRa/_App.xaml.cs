@@ -356,10 +356,10 @@ namespace SellaRa
                     Eposta = KullaniciBilgileri.Result[0].EPosta;
                     AktifKullanici = KullaniciBilgileri.Result.Count;
 
-                    int x = TestBilgileri.Result[0].Id; // testbilgileri
-
                     TestBilgileri = YapilanUygulamalarVerisi.OgrenciTumTestler(KullanıcıAdı);
                     SoruBilgileri = YapilanUygulamalarVerisi.GetAllSorular();
+
+                    int x = TestBilgileri.Result[0].Id; // testbilgileri
 
                     int TestSatırAdedi = TestBilgileri.Result.Count;
                     int SoruSatırAdedi = SoruBilgileri.Result.Count;

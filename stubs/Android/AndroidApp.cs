@@ -72,6 +72,7 @@ namespace Android.Content.Res
         public Java.IO.FileDescriptor FileDescriptor { get; internal set; }
         public long StartOffset => 0;
         public long Length { get; internal set; }
+        public void Close() { }
     }
 
     // The app's Android assets (Assets/ beside the app's assembly, as the APK packs them).

@@ -268,6 +268,11 @@ namespace Xamarin.Forms
             lock (aboneler) aboneler.Add((new WeakReference(subscriber), message, typeof(TSender), callback));
         }
 
+        public static void Unsubscribe<TSender>(object subscriber, string message) where TSender : class
+        {
+            lock (aboneler) aboneler.RemoveAll(a => a.abone.Target == subscriber && a.mesaj == message && a.tip == typeof(TSender));
+        }
+
         public static void Send<TSender>(TSender sender, string message) where TSender : class
         {
             List<Delegate> hedef;

@@ -11,6 +11,8 @@ namespace SellaRa.Tests
         [Fact]
         public void KayitliOgrenciGirisYapincaAnaMenuAdiniVeAltininiGosterir()
         {
+            Assert.Contains("Uyarı:  | Bilgilerinizi kontrol ediniz! [Tamam]", new Telefon().Calistir("dokun Giriş Yap").SonEkran);
+
             sunucu.Sql("update mobil_jaldeno_ogrenci set sonuygulamagiristarihi=NULL, OSVersion=NULL where ogrencikullaniciadi='ali'");
             var t = new Telefon().Calistir("yaz txtKullaniciAdiOgr ali", "yaz txtParolaOgr ali123", "dokun Giriş Yap");
 

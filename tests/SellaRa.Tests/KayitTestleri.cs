@@ -46,6 +46,10 @@ namespace SellaRa.Tests
             t.Komut("cevap Tamam");
             t.Kapat();
 
+            t = KayitFormu("Çaglar", "05557654329");
+            Assert.Contains("Uyarı:  | Lütfen boşluk, alfanumerik karakter ve türkçe karakter kullanmayınız! [Tamam]", t.Komut("dokun Kaydet"));
+            t.Kapat();
+
             t = KayitFormu("ali", "05557654329");
             Assert.Contains("Toast: Kullanıcı adı daha önce kullanılmış!", t.Komut("dokun Kaydet"));
             t.Komut("ucak");

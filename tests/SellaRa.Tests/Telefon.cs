@@ -16,6 +16,7 @@ namespace SellaRa.Tests
         public string Cikti => cikti.ToString();
 
         public static string Sunucu { get; set; } = "http://127.0.0.1:9";
+        public string Medya { get; set; }
 
         // Starts the app as the phone does; the splash, then the page it leads to.
         public Telefon Ac()
@@ -27,7 +28,7 @@ namespace SellaRa.Tests
                 UseShellExecute = false,
             };
             bilgi.Environment["SELLARA_SUNUCU"] = Sunucu;
-            bilgi.Environment["SELLARA_MEDYA"] = Sunucu + "/mobil/";
+            bilgi.Environment["SELLARA_MEDYA"] = Medya ?? Sunucu + "/mobil/";
             bilgi.Environment["SELLARA_SMS"] = "127.0.0.1";
             p = Process.Start(bilgi);
             Oku();

@@ -52,10 +52,50 @@ namespace SellaRa.Tests
             var t = TestSec("ali", "ali123");
             t.Komut("dokun Ara");
             Assert.Contains("Label lblSoruAdedi: 1/6", t.Komut("dokun btnRasgeleSoru"));
-            for (int i = 0; i < 6; i++) { t.Komut("dokun ASecenek"); t.Komut("bekle 5"); }
+            for (int i = 1; i <= 6; i++)
+            {
+                t.Komut("dokun ASecenek");
+                // each pause after an answer is as long as the first
+                if (i < 6) Assert.Contains("Label lblSoruAdedi: " + i + "/6", t.Komut("bekle 3"));
+                t.Komut("bekle 2");
+            }
             t.Kapat();
             Assert.Contains("=== ekran: YapilanUygulamaSonucu", t.Cikti);
             Assert.StartsWith("Rastgele0|OKUL ÖNCESİ 5 YAŞ|6", sunucu.Sql("select testno, testseviye, testtekitoplamsoru from mobil_jaldeno_test_rapor order by id desc limit 1"));
+        }
+
+        [Fact]
+        public void IndirilemeyenMedyaBildirilirSesiAcilamayanSoruSuresiBitinceGecilir()
+        {
+            var t = new Telefon { Medya = sunucu.Adres + "/yok/" }.Giris("selin", "selin123");
+            t.Komut("dokun imgTest1");
+            t.Komut("dokun Ara");
+            Assert.Contains("Toast: Hazırlık Tamamlanamadı!", t.Komut("dokun Başla"));
+            t.Kapat();
+
+            t = TestSec("selin", "selin123");
+            t.Komut("dokun Ara");
+            t.Komut("dokun Başla");
+            File.Delete(Path.Combine(t.Veri, "files/SoruSes/4012.mp3"));
+            t.Komut("dokun ASecenek");
+            Assert.Contains("Label lblSoruAdedi: 2/3", t.Komut("bekle 5"));
+            Assert.Contains("Label lblSoruAdedi: 3/3", t.Komut("bekle 35"));
+            t.Kapat();
+        }
+
+        [Fact]
+        public void TestListesiAramasiTemizleninceAdaGoreSiralanirUygulananYoksaUyarir()
+        {
+            var t = TestSec("selin", "selin123");
+            t.Komut("ac chckUygulanan");
+            Assert.Contains("Uyarı:  | Uygulama Bulunamadı!", t.Komut("dokun Ara"));
+            t.Komut("cevap Tamam");
+            t.Komut("dokun btnGeri1");
+            t.Komut("kapat chckUygulanan");
+            Assert.Contains("[0] Renkleri Tanıyalım", t.Komut("dokun Ara"));
+            t.Komut("yaz EntryAra Ren");
+            Assert.Contains("[0] Hayvanları Tanıyalım", t.Komut("yaz EntryAra"));
+            t.Kapat();
         }
 
         [Fact]
@@ -143,6 +183,17 @@ namespace SellaRa.Tests
             t.Komut("dokun ASecenek");
             Assert.Contains("Uyarı:  | Bu hata bildirilmiş! [Tamam]", t.Komut("dokun DebugTool1"));
             t.Kapat();
+
+            // the admins' e-mail addresses may report errors too
+            sunucu.Sql("update mobil_jaldeno_ogrenci set eposta='yonetici16@posta.example' where ogrencikullaniciadi='can'");
+            try
+            {
+                t = TestSec("can", "can123");
+                t.Komut("dokun Ara");
+                Assert.Contains("Button DebugTool1", t.Komut("dokun Başla"));
+                t.Kapat();
+            }
+            finally { sunucu.Sql("update mobil_jaldeno_ogrenci set eposta='can.veli@posta.example' where ogrencikullaniciadi='can'"); }
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Android.App;
 using Android.Content.Res;
 using Android.Media;
@@ -32,6 +33,7 @@ namespace SellaRa.View
                     {
                         AssetFileDescriptor player2 = Android.App.Application.Context.Assets.OpenFd("TestRapor.mp3");
                         this.PlayFd(player2);
+                        player2.Close();
                     }
                     _App.YapilanTestAdedi++;
                     _App._DogruCevap += DogruSayisi;
@@ -46,8 +48,8 @@ namespace SellaRa.View
                     decimal _Toplam_Cevaplamasure = 0;
                     decimal Ortalama_Cevaplama_Suresi = 0;
                     try {
-                        _App._ToplamCevaplamaSuresi += Decimal.Parse(ToplamCevaplamaSuresi.Replace(".", ","));
-                        _Toplam_Cevaplamasure = Decimal.Parse(_App.AnaVTGelenToplamCevaplamaSuresi.Replace(".", ",")) + _App._ToplamCevaplamaSuresi;
+                        _App._ToplamCevaplamaSuresi += Decimal.Parse(ToplamCevaplamaSuresi.Replace(",", "."), CultureInfo.InvariantCulture);
+                        _Toplam_Cevaplamasure = Decimal.Parse(_App.AnaVTGelenToplamCevaplamaSuresi.Replace(",", "."), CultureInfo.InvariantCulture) + _App._ToplamCevaplamaSuresi;
                         Ortalama_Cevaplama_Suresi = _Toplam_Cevaplamasure / (AnaVtdekiToplamDogru + AnaVtdekiToplamYanlis + AnaVtdekiToplamBos);
                 }
                     catch
@@ -82,7 +84,7 @@ namespace SellaRa.View
         {
             try
             {
-                var player = new MediaPlayer
+                player = new MediaPlayer
                 {
                     Looping = false
                 };
@@ -93,7 +95,7 @@ namespace SellaRa.View
                 player.Completion += Beep_Durdur;
             }
             catch
-            { }
+            { player?.Release(); }
         }
 
         MediaPlayer player;
@@ -112,7 +114,7 @@ namespace SellaRa.View
                 player.Completion += Beep_Durdur;
             }
             catch
-            { }
+            { player?.Release(); }
         }
         private void Beep_Hazirla(object sender, EventArgs e)
         {

@@ -110,7 +110,10 @@ namespace SellaRa.login
                             (txtkullaniciadi.Text.Contains(" ") == true || txtkullaniciadi.Text.Contains("@") ||
                             txtkullaniciadi.Text.Contains("ğ") || txtkullaniciadi.Text.Contains("ü") ||
                             txtkullaniciadi.Text.Contains("ş") || txtkullaniciadi.Text.Contains("ö") ||
-                            txtkullaniciadi.Text.Contains("ç") || txtkullaniciadi.Text.Contains("ı")))
+                            txtkullaniciadi.Text.Contains("ç") || txtkullaniciadi.Text.Contains("ı") ||
+                            txtkullaniciadi.Text.Contains("Ğ") || txtkullaniciadi.Text.Contains("Ü") ||
+                            txtkullaniciadi.Text.Contains("Ş") || txtkullaniciadi.Text.Contains("Ö") ||
+                            txtkullaniciadi.Text.Contains("Ç") || txtkullaniciadi.Text.Contains("İ")))
                         {
                             DisplayAlert("", "Lütfen boşluk, alfanumerik karakter ve türkçe karakter kullanmayınız!", "Tamam");
                             UpdateUiState(false ,"");
@@ -385,6 +388,10 @@ namespace SellaRa.login
 
                     Xamarin.Forms.DependencyService.Get<IMessage>().UzunMesaj("JaldeNo Mobil'e Kaydınız Yapılmıştır.");
 
+                }
+                else
+                {
+                    await DisplayAlert("", "JaldeNo Mobil'e Kaydınız Yapılamadı!", "Tamam");
                 }
             }
             catch (Exception ex)

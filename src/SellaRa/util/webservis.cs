@@ -6,7 +6,8 @@ using System.Text;
 namespace SellaRa.util
 {
     // The remote web service that runs the app's SQL: POST {SELLARA_SUNUCU}/{servis} with the SQL as the body;
-    // rows come back joined by '\n', columns by '|'. "InternetYok" when the server cannot be reached.
+    // rows come back joined by '\n', columns by '|'. "InternetYok" when the server cannot be reached or answers
+    // with an error status (the status and the error are written to the system log).
     public static class webservis
     {
         static readonly HttpClient istemci = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
@@ -31,7 +32,9 @@ namespace SellaRa.util
             using (var okuyucu = new StreamReader(yanit.Content.ReadAsStream(), Encoding.UTF8))
             {
                 var sonuc = okuyucu.ReadToEnd();
-                return yanit.IsSuccessStatusCode ? sonuc : "";
+                if (yanit.IsSuccessStatusCode) return sonuc;
+                LogIslemleri.SistemLog(servis + " " + (int)yanit.StatusCode + ": " + sonuc);
+                return "InternetYok";
             }
         }
     }

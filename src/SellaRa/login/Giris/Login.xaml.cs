@@ -58,7 +58,7 @@ namespace SellaRa.login.Giris
                 }
             }
 
-            __BeniHatirlaOgr = this.FindByName<Switch>("__BeniHatirlaOgr"); 
+            __BeniHatirlaOgr = this.FindByName<Switch>("BeniHatirlaOgr"); 
             __kullaniciadi = this.FindByName<Entry>("txtKullaniciAdiOgr");
             __parola = this.FindByName<Entry>("txtParolaOgr");
             GridContent1 = this.FindByName<Grid>("ContentView1");
@@ -101,7 +101,7 @@ namespace SellaRa.login.Giris
                 return;
             }
 
-            if (txtKullaniciAdiOgr.Text != "")
+            if (!string.IsNullOrEmpty(txtKullaniciAdiOgr.Text))
             {
                 OgrenciBilgisiDogrulaveGiris ogrenciBilgisi = new OgrenciBilgisiDogrulaveGiris(out sonuc, txtKullaniciAdiOgr.Text, txtParolaOgr.Text);
             }

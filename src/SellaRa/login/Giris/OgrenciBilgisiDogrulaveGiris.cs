@@ -236,7 +236,7 @@ namespace SellaRa.login.Giris
 
                 string[] Adminler = { "yonetici01@posta.example", "yonetici02@posta.example", "yonetici03@posta.example", "yonetici04@posta.example", "yonetici05@posta.example", "yonetici06@posta.example",
                                     "yonetici07@posta.example", "yonetici08@posta.example", "yonetici09@posta.example", "yonetici10@posta.example", "yonetici11@posta.example", "yonetici12@posta.example",
-                                    "yonetici13@posta.example", "yonetici14@posta.example", "yonetici15@kurum.example", "yonetici16.posta.example" };
+                                    "yonetici13@posta.example", "yonetici14@posta.example", "yonetici15@kurum.example", "yonetici16@posta.example" };
                 foreach (string eposta in Adminler)
                 {
                     if (_App.Eposta == eposta)

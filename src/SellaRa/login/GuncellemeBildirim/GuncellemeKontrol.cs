@@ -11,11 +11,11 @@ namespace SellaRa.login.GuncellemeBildirim
 
             try
             {
-                int uygulamaVersiyon = 0;
-                int storeVersiyon = 0;
+                Version uygulamaVersiyon = null;
+                Version storeVersiyon = null;
 
-                int.TryParse(_App.PlayStoreVersiyon.Replace(".", ""), out storeVersiyon);
-                int.TryParse(_App.appVersion.Replace(".", ""), out uygulamaVersiyon);
+                Version.TryParse(_App.PlayStoreVersiyon, out storeVersiyon);
+                Version.TryParse(_App.appVersion, out uygulamaVersiyon);
 
 
                 if (storeVersiyon>uygulamaVersiyon)

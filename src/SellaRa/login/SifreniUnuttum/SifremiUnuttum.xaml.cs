@@ -214,7 +214,7 @@ namespace SellaRa.login.SifreniUnuttum
                 Device.StartTimer(TimeSpan.FromMilliseconds(1500), () =>
                 {
                     Çıkış = false;
-                    return true;
+                    return false;
                 });
             });
             return true;
@@ -342,8 +342,10 @@ namespace SellaRa.login.SifreniUnuttum
                 _ = DisplayAlert("", "Şifreniz Değiştirildi!", "Tamam");
                 _App.KullaniciBilgileri = _App.YapilanUygulamalarVerisi.KullaniciAdindanKullaniciBilgisi(SecilenKullaniciAdi);
                 _App.KullaniciVeritabani = new Model.KullaniciModel_();
-
-                _App.KullaniciVeritabani = _App.KullaniciBilgileri.Result[0];
+                if (_App.KullaniciBilgileri.Result.Count > 0)
+                {
+                    _App.KullaniciVeritabani = _App.KullaniciBilgileri.Result[0];
+                }
 
                 _ = Navigation.PushModalAsync(new NavigationPage(new login.Giris.Login(SecilenKullaniciAdi, sifre1)));
             }
