@@ -12,9 +12,9 @@ namespace SellaRa.Tests
         string Ogrenci(string kullanici, string sutunlar) =>
             sunucu.Sql("select " + sutunlar + " from mobil_jaldeno_ogrenci where ogrencikullaniciadi='" + kullanici + "'");
 
-        static Telefon TestSec(string kullanici, string sifre)
+        static Telefon TestSec(string kullanici, string sifre, Telefon telefon = null)
         {
-            var t = new Telefon().Giris(kullanici, sifre);
+            var t = (telefon ?? new Telefon()).Giris(kullanici, sifre);
             t.Komut("dokun imgTest1");
             return t;
         }
@@ -67,8 +67,7 @@ namespace SellaRa.Tests
         [Fact]
         public void IndirilemeyenMedyaBildirilirSesiAcilamayanSoruSuresiBitinceGecilir()
         {
-            var t = new Telefon { Medya = sunucu.Adres + "/yok/" }.Giris("selin", "selin123");
-            t.Komut("dokun imgTest1");
+            var t = TestSec("selin", "selin123", new Telefon { Medya = sunucu.Adres + "/yok/" });
             t.Komut("dokun Ara");
             Assert.Contains("Toast: Hazırlık Tamamlanamadı!", t.Komut("dokun Başla"));
             t.Kapat();

@@ -33,7 +33,6 @@ namespace SellaRa.View
                     {
                         AssetFileDescriptor player2 = Android.App.Application.Context.Assets.OpenFd("TestRapor.mp3");
                         this.PlayFd(player2);
-                        player2.Close();
                     }
                     _App.YapilanTestAdedi++;
                     _App._DogruCevap += DogruSayisi;
@@ -96,6 +95,8 @@ namespace SellaRa.View
             }
             catch
             { player?.Release(); }
+            finally
+            { path.Close(); }
         }
 
         MediaPlayer player;
